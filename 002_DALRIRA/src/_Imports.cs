@@ -1,0 +1,9 @@
+global using System;
+global using System.Net.Http;
+global using Microsoft.AspNetCore.Components.Forms;
+global using Microsoft.AspNetCore.Components.Routing;
+global using Microsoft.AspNetCore.Components.Web;
+global using Microsoft.AspNetCore.Components.Web.Virtualization;
+global using Microsoft.JSInterop;
+global using DALRIRA;
+global using DALRIRA.Shared;

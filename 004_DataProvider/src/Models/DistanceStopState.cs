@@ -1,0 +1,14 @@
+namespace DataProvider.Models;
+
+using DataProvider.Common;
+using DataProvider.Contracts;
+/// <summary>
+/// Holds Speed and CoF inputs with the Distance result for stopping.
+/// </summary>
+public class DistanceStopState : ICalcModel
+{
+    public decimal Speed { get; set; }
+    public decimal CoF { get; set; }
+    public decimal Distance { get; set; }
+    public ECalcType CalcType = ECalcType.DISTANCE_STOP;
+}

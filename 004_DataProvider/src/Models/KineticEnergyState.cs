@@ -1,0 +1,15 @@
+namespace DataProvider.Models;
+
+using DataProvider.Contracts;
+using DataProvider.Common;
+
+/// <summary>
+/// Holds Mass and Velocity inputs with the KineticEnergy result, the mass-based variant.
+/// </summary>
+public class KineticEnergyState : ICalcModel
+{
+    public decimal Mass { get; set; }
+    public decimal Velocity { get; set; }
+    public decimal KineticEnergy { get; set; }
+    public ECalcType CalcType = ECalcType.KINETIC_ENERGY;
+}

@@ -1,0 +1,15 @@
+namespace DataProvider.Models;
+
+using DataProvider.Contracts;
+using DataProvider.Common;
+
+/// <summary>
+/// Holds Velocity and CoF inputs with the Radius result, the velocity-based variant.
+/// </summary>
+public class RadiusToNegotiateVState : ICalcModel
+{
+    public decimal Velocity { get; set; }
+    public decimal CoF { get; set; }
+    public decimal Radius { get; set; }
+    public ECalcType CalcType = ECalcType.RADIUS_TO_NEGOTIATE_V;
+}

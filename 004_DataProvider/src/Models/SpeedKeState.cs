@@ -1,0 +1,15 @@
+namespace DataProvider.Models;
+
+using DataProvider.Contracts;
+using DataProvider.Common;
+
+/// <summary>
+/// Holds KineticEnergy and Weight inputs; SpeedKe holds the speed result for SPEED_KE.
+/// </summary>
+public class SpeedKeState : ICalcModel
+{
+    public decimal KineticEnergy { get; set; }
+    public decimal Weight { get; set; }
+    public decimal SpeedKe { get; set; }
+    public ECalcType CalcType = ECalcType.SPEED_KE;
+}

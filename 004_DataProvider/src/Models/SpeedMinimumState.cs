@@ -1,0 +1,16 @@
+namespace DataProvider.Models;
+
+using DataProvider.Contracts;
+using DataProvider.Common;
+
+/// <summary>
+/// Holds Radius, CoF and AngleDegrees inputs; Speed holds the result for SPEED_MINIMUM.
+/// </summary>
+public class SpeedMinimumState : ICalcModel
+{
+    public decimal Radius { get; set; }
+    public decimal CoF { get; set; }
+    public decimal AngleDegrees { get; set; }
+    public decimal Speed { get; set; }
+    public ECalcType CalcType = ECalcType.SPEED_MINIMUM;
+}

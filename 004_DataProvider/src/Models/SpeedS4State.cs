@@ -1,0 +1,8 @@
+namespace DataProvider.Models;
+
+/// <summary>
+/// Has no members and does not implement ICalcModel or carry CalcType.
+/// </summary>
+class SpeedS4State
+{
+}

@@ -1,0 +1,15 @@
+namespace DataProvider.Models;
+
+using DataProvider.Contracts;
+using DataProvider.Common;
+
+/// <summary>
+/// Holds Distance and CoF inputs with the Speed result for a sliding stop.
+/// </summary>
+public class SpeedSlidingStopState : ICalcModel
+{
+    public decimal Distance { get; set; }
+    public decimal CoF { get; set; }
+    public decimal Speed { get; set; }
+    public ECalcType CalcType = ECalcType.SPEED_SLIDING_STOP; 
+}

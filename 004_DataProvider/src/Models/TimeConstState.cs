@@ -1,0 +1,15 @@
+namespace DataProvider.Models;
+
+using DataProvider.Contracts;
+using DataProvider.Common;
+
+/// <summary>
+/// Holds Distance and Velocity inputs; TimeConst holds the time at constant velocity.
+/// </summary>
+public class TimeConstState : ICalcModel
+{
+    public decimal Distance { get; set; }
+    public decimal Velocity { get; set; }
+    public decimal TimeConst { get; set; }
+    public ECalcType CalcType = ECalcType.TIME_CONSTANT;
+}

@@ -1,0 +1,15 @@
+namespace DataProvider.Models;
+
+using DataProvider.Contracts;
+using DataProvider.Common;
+
+/// <summary>
+/// Holds Distance and CoF inputs; TimeD holds the time result for TIME_D.
+/// </summary>
+public class TimeDState : ICalcModel
+{
+    public decimal Distance { get; set; }
+    public decimal CoF { get; set; }
+    public decimal TimeD { get; set; }
+    public ECalcType CalcType = ECalcType.TIME_D;
+}

@@ -1,0 +1,15 @@
+namespace DataProvider.Models;
+
+using DataProvider.Contracts;
+using DataProvider.Common;
+
+/// <summary>
+/// Holds Px and Py momentum components; Magnitude holds the total momentum magnitude result.
+/// </summary>
+public class TotalMomentumMagnitudeState : ICalcModel
+{
+    public decimal Px { get; set; }
+    public decimal Py { get; set; }
+    public decimal Magnitude { get; set; }
+    public ECalcType CalcType = ECalcType.TOTAL_MOMENTUM_MAGNITUDE;
+}

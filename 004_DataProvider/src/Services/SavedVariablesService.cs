@@ -1,0 +1,94 @@
+using DataProvider.Models;
+
+namespace DataProvider.Services;
+
+/// <summary>
+/// An in-memory list of saved formula results. Duplicate variable names are allowed, and lookups by
+/// name take the most recently added one.
+/// </summary>
+public class SavedVariablesService
+{
+    private readonly List<SavedVariable> _variables = new();
+
+    public event Action? OnChange;
+    public event Action<SavedVariable>? OnVariableAdded;
+    public event Action? OnVariableRemoved;
+
+    public void Add(string calculatorName, string variableName, decimal value, Dictionary<string, object>? tabState = null, Dictionary<string, string>? inputValues = null, List<FormulaStep>? steps = null)
+    {
+        var entry = new SavedVariable
+        {
+            CalculatorName = calculatorName,
+            VariableName = variableName,
+            Value = value,
+            TabState = tabState != null ? new Dictionary<string, object>(tabState) : null,
+            InputValues = inputValues,
+            Steps = steps
+        };
+        _variables.Add(entry);
+        // OnChange fires before OnVariableAdded, so subscribers to the general event see the new
+        // entry first.
+        OnChange?.Invoke();
+        OnVariableAdded?.Invoke(entry);
+    }
+
+    public IReadOnlyList<SavedVariable> GetVariables() => _variables.AsReadOnly();
+
+    public void Remove(Guid id)
+    {
+        var item = _variables.FirstOrDefault(v => v.Id == id);
+        if (item != null)
+        {
+            _variables.Remove(item);
+            OnChange?.Invoke();
+            OnVariableRemoved?.Invoke();
+        }
+    }
+
+    public void Clear()
+    {
+        _variables.Clear();
+        OnChange?.Invoke();
+    }
+
+    public void Load(IEnumerable<VehicleFormula> formulas)
+    {
+        _variables.Clear();
+        foreach (var f in formulas)
+        {
+            _variables.Add(new SavedVariable
+            {
+                CalculatorName = f.FormulaName,
+                VariableName = f.VariableName,
+                Value = decimal.TryParse(f.Result, out var d) ? d : 0m,
+                TabState = null,
+                InputValues = f.VariableValues.Count > 0 ? f.VariableValues : null,
+                Steps = f.Steps.Count > 0 ? f.Steps : null
+            });
+        }
+        // Load raises only OnChange, not the added or removed events.
+        OnChange?.Invoke();
+    }
+
+    public void Set(string key, decimal value)
+    {
+        Add("Calculator", key, value);
+    }
+
+    public decimal GetVariable(string name)
+    {
+        // Returns 0 for an unknown name, which cannot be told apart from a stored 0.
+        return _variables.LastOrDefault(v => v.VariableName == name)?.Value ?? 0m;
+    }
+
+    public void RemoveVariable(string key)
+    {
+        var item = _variables.LastOrDefault(v => v.VariableName == key);
+        if (item != null)
+        {
+            _variables.Remove(item);
+            OnChange?.Invoke();
+            OnVariableRemoved?.Invoke();
+        }
+    }
+}
