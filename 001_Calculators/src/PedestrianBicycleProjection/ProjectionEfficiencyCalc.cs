@@ -2,14 +2,14 @@ namespace Calculators.PedestrianBicycleProjection;
 
 public class ProjectionEfficiencyCalc
 {
-    // f = 0.0644 * Y / V^2
+    // f = 64.4 * Y / V^2
     // V = projection velocity
     // Y = distance of throw
     public decimal Calculate(decimal velocity, decimal distance)
     {
-        // Example: distance 100 and velocity 2 give 6.44 / 4 = 1.61; a zero velocity throws.
+        // Example: distance 100 and velocity 20 give 6440 / 400 = 16.1; a zero velocity throws.
         return MathUtil.Truncate2(
-            (0.0644m * distance) / (velocity * velocity)
+            (64.4m * distance) / (velocity * velocity)
         );
     }
 }

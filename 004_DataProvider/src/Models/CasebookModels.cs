@@ -69,10 +69,9 @@ namespace DataProvider.Models
     public class SavedVariable
     {
         /// <summary>
-        /// Get-only, so the Id cannot be assigned after construction and a deserializer gives each
-        /// loaded instance a new Guid.
+        /// Init-only, so the Id cannot change after construction; a new entry gets a new Guid.
         /// </summary>
-        public Guid Id { get; } = Guid.NewGuid();
+        public Guid Id { get; init; } = Guid.NewGuid();
         public string? CalculatorName { get; set; }
         public string? VariableName { get; set; }
         public decimal Value { get; set; }
@@ -162,5 +161,15 @@ namespace DataProvider.Models
         public DateTime Timestamp { get; set; } = DateTime.UtcNow;
         public Dictionary<string, string> VariableValues { get; set; } = new();
         public List<FormulaStep> Steps { get; set; } = new();
+        public Dictionary<string, SerializedTabState> TabState { get; set; } = new();
+    }
+
+    /// <summary>
+    /// One tab-state value as JSON, with the type name it is restored into.
+    /// </summary>
+    public class SerializedTabState
+    {
+        public string TypeName { get; set; } = "";
+        public string Json { get; set; } = "";
     }
 }

@@ -1,6 +1,5 @@
 namespace DataProvider.Models;
 
-using DataProvider.Common;
 using DataProvider.Contracts;
 /// <summary>
 /// Inputs Velocity and Time with their Distance result; CalcType tags this model's calculation

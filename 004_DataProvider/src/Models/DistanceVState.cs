@@ -1,6 +1,5 @@
 namespace DataProvider.Models;
 
-using DataProvider.Common;
 using DataProvider.Contracts;
 /// <summary>
 /// Holds Velocity and CoF inputs with the Distance result for DISTANCE_V.

@@ -1,6 +1,5 @@
 namespace DataProvider.Models;
 
-using DataProvider.Common;
 using DataProvider.Contracts;
 /// <summary>
 /// Holds InitialVelocity, Time and ADRate inputs; Distance holds the result, tagged DISTANCE_VA.

@@ -1,6 +1,5 @@
 namespace DataProvider.Models;
 
-using DataProvider.Common;
 using DataProvider.Contracts;
 /// <summary>
 /// Holds Weight and Speed inputs with the Momentum result, speed-based variant.

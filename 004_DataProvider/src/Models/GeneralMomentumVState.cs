@@ -1,6 +1,5 @@
 namespace DataProvider.Models;
 
-using DataProvider.Common;
 using DataProvider.Contracts;
 /// <summary>
 /// Holds Weight and Velocity inputs with the Momentum result, the velocity-based variant.

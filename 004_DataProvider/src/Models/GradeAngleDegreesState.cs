@@ -1,6 +1,5 @@
 namespace DataProvider.Models;
 
-using DataProvider.Common;
 using DataProvider.Contracts;
 /// <summary>
 /// Converts between GradeRatio and AngleDegrees for the GRADE_ANGLE_DEGREES calculation.

@@ -1,6 +1,5 @@
 namespace DataProvider.Models;
 
-using DataProvider.Common;
 using DataProvider.Contracts;
 /// <summary>
 /// Holds Rise and Run inputs with the resulting Grade value.

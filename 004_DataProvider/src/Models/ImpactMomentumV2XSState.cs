@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds W2, Speed and AngleDeg inputs; Momentum holds the result for IMPACT_MOMENTUM_V_2XS.

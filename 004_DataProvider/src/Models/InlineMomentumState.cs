@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Groups W1, W2 and V1 to V4 for one in-line momentum case; IsHeadOn defaults to false.

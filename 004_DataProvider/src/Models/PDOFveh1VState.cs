@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds CyneNia1 and PDOFDeg inputs with Result for vehicle one, velocity-based.

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds DeltaS2 and PDOFDeg inputs with Result for vehicle two, speed-based.

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds Velocity and Distance inputs; Efficiency holds the result for PROJECTION_EFFICIENCY.

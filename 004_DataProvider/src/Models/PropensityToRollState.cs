@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds TrackWidth and CgHeight inputs; PropensityToRoll holds the result for this calculation.

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds Chord and MiddleOrdinate inputs; Radius holds the circle radius result.
@@ -11,5 +10,11 @@ public class RadiusOfCircleState : ICalcModel
     public decimal Chord { get; set; }
     public decimal MiddleOrdinate { get; set; }
     public decimal Radius { get; set; }
+    public string SelectedFormula { get; set; } = "1";
+    public decimal TrackWidth { get; set; }
+    public decimal LaneWidth { get; set; }
+    public decimal RadiusAdjusted { get; set; }
+    public bool TrackWidthIsPositive { get; set; } = true;
+    public bool LaneWidthIsPositive { get; set; } = true;
     public ECalcType CalcType = ECalcType.RADIUS_OF_CIRCLE;
 }

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds Distance, Drop and GradeRatio inputs with the Speed result for airborne travel.
@@ -16,6 +15,8 @@ public class SpeedAirState : ICalcModel
     /// </summary>
     public bool LandsLower { get; set; } = true;
     public bool TakeoffUphill { get; set; } = true;
+    public bool UseGradeInput { get; set; }
+    public decimal ThetaDegrees { get; set; }
     public decimal Speed { get; set; }
     public ECalcType CalcType = ECalcType.SPEED_AIR;
 }

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds Distance, Friction and AngleDegrees inputs; Speed holds the result for SPEED_ANGLE.

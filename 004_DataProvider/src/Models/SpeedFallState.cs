@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds Distance, Drop and AngleDegrees inputs; Speed holds the result for SPEED_FALL.
@@ -11,6 +10,8 @@ public class SpeedFallState : ICalcModel
     public decimal Distance { get; set; }
     public decimal Drop { get; set; }
     public decimal AngleDegrees { get; set; }
+    public bool LandsLower { get; set; } = true;
+    public bool TakeoffUphill { get; set; } = true;
     public decimal Speed { get; set; }
     public ECalcType CalcType = ECalcType.SPEED_FALL;
 }

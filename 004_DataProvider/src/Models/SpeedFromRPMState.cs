@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds RPM, TireDiameterInches, GearRatio and AxleRatio inputs; Speed holds the result.

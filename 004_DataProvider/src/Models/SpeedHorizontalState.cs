@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds AngleDegrees and SpeedHyp inputs; SpeedHorizontal holds the horizontal speed component

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds KineticEnergy and Weight inputs; SpeedKe holds the speed result for SPEED_KE.

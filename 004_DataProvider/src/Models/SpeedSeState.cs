@@ -1,5 +1,4 @@
 namespace DataProvider.Models;
-using DataProvider.Common;
 using DataProvider.Contracts;
 /// <summary>
 /// Holds Radius, CoF and Superelevation inputs; Speed holds the result for SPEED_SE.

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Takes total momentum components and vehicle two's share, plus W1, to give vehicle one's Speed.

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Takes total momentum components and vehicle one's share, plus W2, to give vehicle two's Speed.

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds AngleDegrees and SpeedHyp inputs; SpeedVertical holds the vertical speed component result.

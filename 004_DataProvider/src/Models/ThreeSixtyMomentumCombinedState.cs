@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Carries both vehicles' weights, post-impact speeds and departure angles plus App2Deg; S1, S2, V1

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Carries both weights, post-impact speeds, departure angles, S2 and App2Deg as inputs; S1 holds

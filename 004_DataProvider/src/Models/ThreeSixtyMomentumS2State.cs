@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Carries both weights, post-impact speeds, departure angles, S1 and App1Deg as inputs; S2 holds

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds Velocity and ADRate inputs; TimeA holds the time result for TIME_A.

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds Distance and Velocity inputs; TimeConst holds the time at constant velocity.

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds InitialVelocity, FinalVelocity and ADRate inputs; TimeV holds the time result for this

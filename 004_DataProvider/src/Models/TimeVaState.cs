@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds CyneNia and ADRate inputs; TimeVa holds the time result for TIME_VA.

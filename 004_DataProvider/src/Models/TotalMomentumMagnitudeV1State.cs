@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds W1 and Speed inputs; Magnitude holds vehicle one's total momentum magnitude.

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Takes both vehicles' weights, post-impact speeds and departure angles; Magnitude holds the total

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds W2 and Speed inputs; Magnitude holds vehicle two's total momentum magnitude.

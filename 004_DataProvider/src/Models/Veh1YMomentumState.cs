@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds W1, Speed and AngleDeg inputs; P1y holds vehicle one's Y momentum result.

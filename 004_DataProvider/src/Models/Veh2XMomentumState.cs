@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds W2, Speed and AngleDeg inputs; P2x holds vehicle two's X momentum result.

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds W2, Speed and AngleDeg inputs; P2y holds vehicle two's Y momentum result.

@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds Radius and AngleDegrees inputs with the Velocity result for VELOCITY_ANGLE.

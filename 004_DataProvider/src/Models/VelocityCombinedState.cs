@@ -1,7 +1,6 @@
 namespace DataProvider.Models;
 
 using DataProvider.Contracts;
-using DataProvider.Common;
 
 /// <summary>
 /// Holds VelocityOriginal, Distance and CoF inputs; VelocityCombined holds the combined velocity

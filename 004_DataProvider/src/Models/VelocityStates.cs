@@ -41,6 +41,8 @@ namespace DataProvider.Models
         public ECalcType CalcType = ECalcType.VELOCITY_FALL;
         public decimal Distance { get; set; }
         public decimal Drop { get; set; }
+        public bool LandsLower { get; set; } = true;
+        public bool TakeoffUphill { get; set; } = true;
         /// <summary>
         /// Named in degrees, so a conversion to radians is needed before any trigonometric use.
         /// </summary>

@@ -9,8 +9,9 @@ namespace DataProvider.Services;
 public static class EmailService
 {
     // ── SMTP settings ─────────────────────────────────────────
-    private const string SmtpHost     = "smtp.gmail.com";
-    private const int    SmtpPort     = 587;
+    // DALRIRA_SMTP_HOST and DALRIRA_SMTP_PORT point the request at another server.
+    private static readonly string SmtpHost = Environment.GetEnvironmentVariable("DALRIRA_SMTP_HOST") ?? "smtp.gmail.com";
+    private static readonly int    SmtpPort = int.TryParse(Environment.GetEnvironmentVariable("DALRIRA_SMTP_PORT"), out var port) ? port : 587;
 
     // Sender account used to send from the exe.
     private const string SmtpFromEmail   = "calcs-noreply@mailer.example";

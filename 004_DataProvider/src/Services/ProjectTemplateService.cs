@@ -15,8 +15,8 @@ public class ProjectTemplateService : IProjectTemplateService
             Name: "Rear-End Collision",
             Description: "One vehicle strikes the rear of another. Covers sliding stop, deceleration, and linear momentum.",
             IncidentType: "Rear-End",
-            VehicleCount: 2,
-            PreloadTabs: new[]
+            DefaultVehicleCount: 2,
+            RecommendedCalculators: new[]
             {
                 "Speed Sliding To Stop",
                 "Acceleration / Deceleration Rate",
@@ -30,8 +30,8 @@ public class ProjectTemplateService : IProjectTemplateService
             Name: "Head-On Collision",
             Description: "Two vehicles collide front-to-front. Covers combined speed, momentum, and change in velocity.",
             IncidentType: "Head-On",
-            VehicleCount: 2,
-            PreloadTabs: new[]
+            DefaultVehicleCount: 2,
+            RecommendedCalculators: new[]
             {
                 "Speed Sliding To Stop",
                 "Speed Combined",
@@ -45,8 +45,8 @@ public class ProjectTemplateService : IProjectTemplateService
             Name: "Angle Collision",
             Description: "Vehicles collide at an angle. Covers 360° momentum, PDOF, and combined speed.",
             IncidentType: "Angle",
-            VehicleCount: 2,
-            PreloadTabs: new[]
+            DefaultVehicleCount: 2,
+            RecommendedCalculators: new[]
             {
                 "360° Momentum - Veh 1 Speed",
                 "360° Momentum - Veh 2 Speed",
@@ -60,8 +60,8 @@ public class ProjectTemplateService : IProjectTemplateService
             Name: "Sideswipe",
             Description: "Vehicles make lateral contact while traveling in the same or opposite direction.",
             IncidentType: "Sideswipe",
-            VehicleCount: 2,
-            PreloadTabs: new[]
+            DefaultVehicleCount: 2,
+            RecommendedCalculators: new[]
             {
                 "Speed Critical Speed",
                 "Radius of Circle",
@@ -74,8 +74,8 @@ public class ProjectTemplateService : IProjectTemplateService
             Name: "Pedestrian Collision",
             Description: "Vehicle strikes a pedestrian. Covers projection efficiency, airborne analysis, and sliding stop.",
             IncidentType: "Pedestrian",
-            VehicleCount: 1,
-            PreloadTabs: new[]
+            DefaultVehicleCount: 1,
+            RecommendedCalculators: new[]
             {
                 "Speed Sliding To Stop",
                 "Projection Efficiency",
@@ -88,8 +88,8 @@ public class ProjectTemplateService : IProjectTemplateService
             Name: "Motorcycle Collision",
             Description: "Involves a motorcycle. Covers lean angle, lateral friction, radius, and sliding stop.",
             IncidentType: "Motorcycle",
-            VehicleCount: 1,
-            PreloadTabs: new[]
+            DefaultVehicleCount: 1,
+            RecommendedCalculators: new[]
             {
                 "Speed Sliding To Stop",
                 "Lean Angle",
@@ -102,8 +102,8 @@ public class ProjectTemplateService : IProjectTemplateService
             Name: "Rollover",
             Description: "Vehicle rolls over. Covers propensity to roll, rollover velocity, and critical speed.",
             IncidentType: "Rollover",
-            VehicleCount: 1,
-            PreloadTabs: new[]
+            DefaultVehicleCount: 1,
+            RecommendedCalculators: new[]
             {
                 "Speed Sliding To Stop",
                 "Propensity to Roll",
@@ -116,8 +116,8 @@ public class ProjectTemplateService : IProjectTemplateService
             Name: "Single Vehicle",
             Description: "Single vehicle incident — run-off-road, fixed object, or other solo event.",
             IncidentType: "Single Vehicle",
-            VehicleCount: 1,
-            PreloadTabs: new[]
+            DefaultVehicleCount: 1,
+            RecommendedCalculators: new[]
             {
                 "Speed Sliding To Stop",
                 "Acceleration / Deceleration Rate",

@@ -56,18 +56,38 @@ public class SavedVariablesService
         _variables.Clear();
         foreach (var f in formulas)
         {
-            _variables.Add(new SavedVariable
-            {
-                CalculatorName = f.FormulaName,
-                VariableName = f.VariableName,
-                Value = decimal.TryParse(f.Result, out var d) ? d : 0m,
-                TabState = null,
-                InputValues = f.VariableValues.Count > 0 ? f.VariableValues : null,
-                Steps = f.Steps.Count > 0 ? f.Steps : null
-            });
+            _variables.Add(ToSavedVariable(f, Guid.NewGuid()));
         }
         // Load raises only OnChange, not the added or removed events.
         OnChange?.Invoke();
+    }
+
+    /// <summary>
+    /// A saved variable built from a formula stored on a vehicle, under the given id. The tab
+    /// state is not restored.
+    /// </summary>
+    public static SavedVariable ToSavedVariable(VehicleFormula f, Guid id)
+    {
+        return new SavedVariable
+        {
+            Id = id,
+            CalculatorName = f.FormulaName,
+            VariableName = f.VariableName,
+            Value = decimal.TryParse(f.Result, out var d) ? d : 0m,
+            TabState = null,
+            InputValues = f.VariableValues.Count > 0 ? f.VariableValues : null,
+            Steps = f.Steps.Count > 0 ? f.Steps : null
+        };
+    }
+
+    /// <summary>
+    /// The same id for the same vehicle and formula index on every call, so a list rebuilt from
+    /// stored formulas keeps its ids between renders.
+    /// </summary>
+    public static Guid DeriveStableId(Guid vehicleId, int index)
+    {
+        var bytes = vehicleId.ToByteArray().Concat(BitConverter.GetBytes(index)).ToArray();
+        return new Guid(System.Security.Cryptography.MD5.HashData(bytes));
     }
 
     public void Set(string key, decimal value)

@@ -13,8 +13,9 @@ namespace DataProvider.Services;
 /// </summary>
 public class UpdateCheckService
 {
-  private const string ManifestUrl =
-      "https://updates.example/Updates/calcs-manifest.json";
+  // DALRIRA_UPDATE_MANIFEST_URL points the check at another feed.
+  private static readonly string ManifestUrl =
+      Environment.GetEnvironmentVariable("DALRIRA_UPDATE_MANIFEST_URL") ?? "https://updates.example/Updates/calcs-manifest.json";
   private readonly HttpClient _httpClient;
   private static readonly string LogPath = Path.Combine(Path.GetTempPath(), "dvicalcs-update.log");
 

@@ -21,7 +21,9 @@ public class VinDecoderService : IVinDecoderService
     {
         // The VIN is placed into the path without escaping, so it should hold only URL-safe
         // characters.
-        var url = $"https://vpic.nhtsa.dot.gov/api/vehicles/DecodeVin/{vin}?format=json";
+        // DALRIRA_VPIC_BASE_URL points the lookup at another vPIC server.
+        var baseUrl = Environment.GetEnvironmentVariable("DALRIRA_VPIC_BASE_URL") ?? "https://vpic.nhtsa.dot.gov";
+        var url = $"{baseUrl}/api/vehicles/DecodeVin/{vin}?format=json";
         var resp = await _httpClient.GetAsync(url);
         // A non-success status throws an HttpRequestException instead of returning null.
         resp.EnsureSuccessStatusCode();

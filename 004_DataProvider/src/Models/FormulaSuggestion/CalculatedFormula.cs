@@ -10,6 +10,7 @@ namespace DataProvider.Models.FormulaSuggestion
         /// compile.
         /// </summary>
         public required string FormulaName { get; init; }
+        public string? CalculatorTitle { get; init; }
         public required string OutputVariableKey { get; init; }
         public required string OutputDisplayName { get; init; }
         public required string OutputUnit { get; init; }

@@ -1,4 +1,4 @@
-namespace DataProvider.Models.NHTSA
+namespace DataProvider.Models
 {
     /// <summary>
     /// A per-model catalog entry of vehicle spec data. Every value is kept as
