@@ -27,6 +27,7 @@ public static class MauiProgram
 
         builder.ConfigureLifecycleEvents(events =>
             {
+#if WINDOWS
                 events.AddWindows(win =>
                         win.OnWindowCreated(window =>
                             {
@@ -72,6 +73,7 @@ public static class MauiProgram
                             }
                         )
                 );
+#endif
             }
         );
 

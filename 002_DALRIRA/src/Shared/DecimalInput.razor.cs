@@ -13,6 +13,7 @@ public class DecimalInput : ComponentBase
     [Parameter] public decimal Value { get; set; }
     [Parameter] public EventCallback<decimal> ValueChanged { get; set; }
     [Parameter] public EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs> MouseUp { get; set; }
+    [Parameter] public string? AriaLabel { get; set; }
 
     private decimal _lastExternal;
     private string _text = "0";
@@ -26,6 +27,7 @@ public class DecimalInput : ComponentBase
         builder.AddAttribute(4, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, HandleInput));
         builder.AddAttribute(5, "onmouseup", EventCallback.Factory.Create<MouseEventArgs>(this, HandleMouseUp));
         builder.AddAttribute(6, "onblur", EventCallback.Factory.Create<FocusEventArgs>(this, HandleBlur));
+        builder.AddAttribute(7, "aria-label", AriaLabel);
         builder.CloseElement();
     }
 

@@ -1,9 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
-using DALRIRA.Helpers;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Storage;
-using DALRIRA.Services;
 using System;
 using System.Collections.Generic;
 

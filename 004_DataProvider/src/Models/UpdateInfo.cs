@@ -6,7 +6,7 @@ namespace DataProvider.Models;
 public class UpdateInfo
 {
     public string Version { get; set; } = "";
-    public string Notes { get; set; } = "";
+    public string[] Notes { get; set; } = [];
     public string DownloadUrl { get; set; } = "";
     public long FileSizeBytes { get; set; }
     public string Sha256 { get; set; } = "";

@@ -1,6 +1,6 @@
 using Calculators;
 using DataProvider.Models.FormulaSuggestion;
-using DALRIRA.Formulas.KineticEnergyEquivalent;
+using Formulas.KineticEnergyEquivalent;
 using Calculators.Airborne;
 using Calculators.CenterOfMass;
 using Calculators.CombinedSpeed;
@@ -11,7 +11,6 @@ using Calculators.Radius;
 using Calculators.Searle;
 using Calculators.SwerveToAvoid;
 using Calculators.Time;
-using Calculators.Vehicle;
 using Calculators.VectorSumAnalysis;
 using Calculators.CriticalSpeed;
 using Calculators.Motorcycle;
@@ -26,7 +25,6 @@ using Calculators.AnglePercentgrade;
 using Calculators.ConstantUniformAverageKinematic;
 using Calculators.Conversions;
 using Calculators.Distance;
-using Calculators.Force;
 using Calculators.GradeSuperelevation;
 using Calculators.HorizontalVerticalSpeed;
 

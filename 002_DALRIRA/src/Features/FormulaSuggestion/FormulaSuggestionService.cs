@@ -30,7 +30,7 @@ public class FormulaSuggestionService : IFormulaSuggestionService
 
     // Returns available formulas paired with how many still-unknown formulas become available after pinning each one.
     // This count serves as a heuristic for "highest chain value" — more downstream options suggests higher impact.
-    public IReadOnlyList<(FormulaDefinition Definition, int DownstreamUnlockCount)> GetAvailableFormulasWithChainCounts(
+    public IReadOnlyList<(FormulaDefinition Definition, int ChainCount)> GetAvailableFormulasWithChainCounts(
         IReadOnlyDictionary<string, decimal> knownValues)
     {
         var available = GetAvailableFormulas(knownValues);

@@ -255,7 +255,7 @@ public class SpeedAirLevel : ComponentBase
     protected override void OnInitialized()
     {
         var page = TabManager.GetActivePage();
-        state = page?.GetOrCreateState<SpeedAirLevelState>(DataProvider.ECalcType.SpeedAirLevel.ToString()) ?? new SpeedAirLevelState();
+        state = page?.GetOrCreateState<SpeedAirLevelState>(DataProvider.ECalcType.SPEED_AIR_LEVEL.ToString()) ?? new SpeedAirLevelState();
         Formulate();
     }
 

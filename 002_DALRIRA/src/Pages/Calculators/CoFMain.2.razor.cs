@@ -432,7 +432,7 @@ public class CoFMain : Microsoft.AspNetCore.Components.ComponentBase
     /// </summary>
     protected override void OnInitialized()
     {
-        state = this.TabManager.GetActivePage()?.GetOrCreateState<DataProvider.Models.CoFMainState>(DataProvider.ECalcType.CoFMain.ToString()) ?? new DataProvider.Models.CoFMainState();
+        state = this.TabManager.GetActivePage()?.GetOrCreateState<DataProvider.Models.CoFMainState>(DataProvider.ECalcType.COF_MAIN.ToString()) ?? new DataProvider.Models.CoFMainState();
         Formulate();
     }
 

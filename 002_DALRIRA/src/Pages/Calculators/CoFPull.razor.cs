@@ -236,7 +236,7 @@ namespace DALRIRA.Pages.Calculators
             // State comes from the active tab, so inputs survive navigating away and back within
             // that tab. Without an active page, a fresh state is used that is not shared.
             state = this.TabManager.GetActivePage()?.
-                GetOrCreateState<CoFPullState>(nameof(ECalcType.CoFPull)) ?? new CoFPullState();
+                GetOrCreateState<CoFPullState>(nameof(ECalcType.COF_PULL)) ?? new CoFPullState();
         }
 
         // ── Derived ───────────────────────────────────────────────────────────

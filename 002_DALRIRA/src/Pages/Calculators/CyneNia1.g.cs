@@ -325,7 +325,7 @@ namespace DALRIRA.Pages.Calculators
 
     protected override void OnInitialized()
     {
-        state = TabManager.GetActivePage()?.GetOrCreateState<DataProvider.Models.CyneNia1State>(nameof(DataProvider.ECalcType.CyneNia1))
+        state = TabManager.GetActivePage()?.GetOrCreateState<DataProvider.Models.CyneNia1State>(nameof(DataProvider.ECalcType.DELTA_V1))
             ?? new DataProvider.Models.CyneNia1State();
         Formulate();
     }

@@ -296,7 +296,7 @@ namespace DALRIRA.Pages.Calculators
 
     protected override void OnInitialized()
     {
-        state = TabManager.GetActivePage()?.GetOrCreateState<DataProvider.Models.CyneNia2SState>(nameof(DataProvider.ECalcType.CyneNia2S))
+        state = TabManager.GetActivePage()?.GetOrCreateState<DataProvider.Models.CyneNia2SState>(nameof(DataProvider.ECalcType.CYNENIA_2S))
             ?? new DataProvider.Models.CyneNia2SState();
     }
 

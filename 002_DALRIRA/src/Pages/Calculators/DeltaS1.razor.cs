@@ -216,7 +216,7 @@ namespace DALRIRA.Pages.Calculators
             // switching back to the tab restores the inputs and result. If there is no active
             // page, a fresh state is used that is never stored on a tab.
             state = TabManager.GetActivePage()
-                              ?.GetOrCreateState<DeltaS1State>(ECalcType.DeltaS1State.ToString())
+                              ?.GetOrCreateState<DeltaS1State>(ECalcType.DELTA_S1.ToString())
                     ?? new DeltaS1State();
         }
 

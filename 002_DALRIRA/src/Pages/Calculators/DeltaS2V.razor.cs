@@ -171,7 +171,7 @@ namespace DALRIRA.Pages.Calculators
             // page.
             state = TabManager.GetActivePage()?
                 .GetOrCreateState<DeltaS2VState>(
-                    ECalcType.DeltaS2V.ToString())
+                    ECalcType.DELTA_S_2V.ToString())
                     ?? new DeltaS2VState();
         }
 

@@ -276,7 +276,7 @@ public class SpeedVeh1 : ComponentBase
     protected override void OnInitialized()
     {
         state = TabManager.GetActivePage()?.GetOrCreateState<DataProvider.Models.SpeedVeh1State>(
-            ECalcType.SpeedVeh1_VectorAnalysis.ToString()) ?? new DataProvider.Models.SpeedVeh1State();
+            ECalcType.SPEED_VEH_1.ToString()) ?? new DataProvider.Models.SpeedVeh1State();
     }
 
     /// <summary>

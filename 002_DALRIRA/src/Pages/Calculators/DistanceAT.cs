@@ -188,7 +188,7 @@ public class DistanceAT : ComponentBase
         // the same page shares one state object. With no active page a fresh state is used and
         // nothing is kept.
         state = TabManager.GetActivePage()?
-            .GetOrCreateState<DistanceATState>(ECalcType.DistanceAT.ToString())
+            .GetOrCreateState<DistanceATState>(ECalcType.DISTANCE_AT.ToString())
             ?? new DistanceATState();
     }
 
@@ -199,11 +199,11 @@ public class DistanceAT : ComponentBase
     private void AddVariable()
     {
         savedVariables.Add(
-            sourcePage: TabManager.GetActivePage()?.Title ?? "Calculator",
+            calculatorName: TabManager.GetActivePage()?.Title ?? "Calculator",
             variableName: "Distance",
             value: state.Distance,
-            owningTab: TabManager.GetActivePage()?.TabState,
-            inputs: new Dictionary<string, string>
+            tabState: TabManager.GetActivePage()?.TabState,
+            inputValues: new Dictionary<string, string>
             {
                 ["f"] = state.CoF.ToString("G"),
                 ["t"] = state.Time.ToString("G"),

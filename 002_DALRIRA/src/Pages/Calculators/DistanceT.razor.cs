@@ -191,7 +191,7 @@ public class DistanceT : ComponentBase
     /// </summary>
     protected override void OnInitialized()
     {
-        state = TabManager.GetActivePage()?.GetOrCreateState<DistanceTState>(ECalcType.DistanceTCalc.ToString())
+        state = TabManager.GetActivePage()?.GetOrCreateState<DistanceTState>(ECalcType.DISTANCE_T.ToString())
                ?? new DistanceTState();
     }
 

@@ -209,7 +209,7 @@ public class DistanceV : ComponentBase
     /// </summary>
     protected override void OnInitialized()
     {
-        state = TabManager.GetActivePage()?.GetOrCreateState<DistanceVState>(ECalcType.DistanceVCalc.ToString())
+        state = TabManager.GetActivePage()?.GetOrCreateState<DistanceVState>(ECalcType.DISTANCE_V.ToString())
                ?? new DistanceVState();
     }
 

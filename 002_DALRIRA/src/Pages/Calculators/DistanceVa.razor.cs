@@ -239,7 +239,7 @@ public class DistanceVa : ComponentBase
         // State comes from the active page, keyed by the calculator type name, so the inputs live
         // with the tab's page. With no active page, a fresh state is used that nothing else holds.
         state = TabManager.GetActivePage()?
-            .GetOrCreateState<DistanceVaState>(ECalcType.DistanceVa.ToString())
+            .GetOrCreateState<DistanceVaState>(ECalcType.DISTANCE_VA.ToString())
             ?? new DistanceVaState();
     }
 

@@ -22,9 +22,7 @@ public partial class DistanceVt : ComponentBase
 
     protected override void OnInitialized()
     {
-        // State is keyed by nameof(DistanceV0tF), not this class's name, so this page shares its
-        // stored state with whatever uses that key on the same tab.
-        state = TabManager.GetActivePage()?.GetOrCreateState<DistanceVtState>(nameof(DistanceV0tF)) ?? new DistanceVtState();
+        state = TabManager.GetActivePage()?.GetOrCreateState<DistanceVtState>(ECalcType.DISTANCE_VT.ToString()) ?? new DistanceVtState();
     }
     #endregion
 
@@ -37,11 +35,11 @@ public partial class DistanceVt : ComponentBase
     private void AddVariable()
     {
         savedVariables.Add(
-            calculator: TabManager.GetActivePage()?.Title ?? "Calculator",
-            variable: "Distance",
+            calculatorName: TabManager.GetActivePage()?.Title ?? "Calculator",
+            variableName: "Distance",
             value: state.Distance,
             tabState: TabManager.GetActivePage()?.TabState,
-            variables: new Dictionary<string, string>
+            inputValues: new Dictionary<string, string>
             {
                 { "V_o", state.InitialVelocity.ToString("G") },
                 { "t", state.Time.ToString("G") },

@@ -207,7 +207,7 @@ public class Grade : ComponentBase
         // each tab's rise, run and grade. With no active page a fresh GradeState is used and
         // nothing is kept.
         state = TabManager.GetActivePage()
-                ?.GetOrCreateState<GradeState>(ECalcType.Grade.ToString())
+                ?.GetOrCreateState<GradeState>(ECalcType.GRADE.ToString())
             ?? new GradeState();
         // The sign choice is not stored on its own, so it is recovered from the saved Grade: a tab
         // reopened with a negative grade comes back on "minus". A zero grade reads as "plus".
@@ -222,11 +222,11 @@ public class Grade : ComponentBase
     private void AddVariable()
     {
         savedVariables.Add(
-            calcName: TabManager.GetActivePage()?.Title ?? "Calculator",
+            calculatorName: TabManager.GetActivePage()?.Title ?? "Calculator",
             variableName: "Grade",
-            variableValue: state.Grade,
+            value: state.Grade,
             tabState: TabManager.GetActivePage()?.TabState,
-            inputs: new Dictionary<string, string>
+            inputValues: new Dictionary<string, string>
             {
                 ["rise"] = state.Rise.ToString("G"),
                 ["run"] = state.Run.ToString("G")

@@ -168,7 +168,7 @@ namespace DALRIRA.Pages.Calculators
             // State is stored on the active tab under the calculator type name, so inputs survive
             // navigating away and coming back. With no active page, a fresh state is used and is
             // not kept.
-            state = TabManager.GetActivePage()?.GetOrCreateState<InlineMomentumState>(ECalcType.InlineMomentum.ToString()) ?? new();
+            state = TabManager.GetActivePage()?.GetOrCreateState<InlineMomentumState>(ECalcType.INLINE_MOMENTUM.ToString()) ?? new();
         }
 
         private void SaveResult()

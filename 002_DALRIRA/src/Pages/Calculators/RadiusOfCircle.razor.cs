@@ -324,7 +324,7 @@ namespace DALRIRA.Pages.Calculators
         /// BuildRenderTree reads state, so state must be set here before the first render.
         /// </summary>
         protected override void OnInitialized()
-            => state = TabManager.GetActivePage()?.GetOrCreateState<RadiusOfCircleState>(ECalcType.RadiusOfCircle.ToString())
+            => state = TabManager.GetActivePage()?.GetOrCreateState<RadiusOfCircleState>(ECalcType.RADIUS_OF_CIRCLE.ToString())
                        ?? new RadiusOfCircleState();
 
         /// <summary>

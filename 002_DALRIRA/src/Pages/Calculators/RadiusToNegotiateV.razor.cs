@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.Rendering;
 using global::Calculators.Motorcycle;
-using DALRIRA.Services;
 using DALRIRA.Shared;
 
 namespace DALRIRA.Pages.Calculators;
@@ -208,7 +207,7 @@ public class RadiusToNegotiateV : ComponentBase
     {
         state = TabManager.GetActivePage()
             ?.GetOrCreateState<RadiusToNegotiateVState>(
-                ECalcType.RadiusToNegotiateV.ToString())
+                ECalcType.RADIUS_TO_NEGOTIATE_V.ToString())
             ?? new RadiusToNegotiateVState();
     }
 

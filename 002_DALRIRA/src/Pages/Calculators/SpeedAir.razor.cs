@@ -135,7 +135,7 @@ public class SpeedAir : ComponentBase
         // it is not stored anywhere. Formulate runs at once so restored inputs show their result
         // or error immediately.
         state = TabManager.GetActivePage()?
-            .GetOrCreateState<SpeedAirState>(ECalcType.AirborneSpeedAirEngagedAngled.ToString())
+            .GetOrCreateState<SpeedAirState>(ECalcType.SPEED_AIR.ToString())
             ?? new SpeedAirState();
         Formulate();
     }

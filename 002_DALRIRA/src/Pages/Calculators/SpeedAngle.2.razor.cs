@@ -215,7 +215,7 @@ public class SpeedAngle : ComponentBase
     /// rebuilt; with no active page a fresh, unshared state is used.
     /// </summary>
     protected override void OnInitialized()
-        => state = TabManager.GetActivePage()?.GetOrCreateState<SpeedAngleState>(nameof(ECalcType.SpeedAngle)) ?? new();
+        => state = TabManager.GetActivePage()?.GetOrCreateState<SpeedAngleState>(nameof(ECalcType.SPEED_ANGLE)) ?? new();
     private void AddChildTab<TComponent>(string title) where TComponent : IComponent
     {
         RenderFragment content = builder =>

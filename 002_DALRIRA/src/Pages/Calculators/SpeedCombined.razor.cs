@@ -442,7 +442,7 @@ public class SpeedCombined : ComponentBase
     {
         // State is kept per tab under the calculator type name, so the inputs survive leaving and
         // returning. Without an active page a fresh, unshared state is used.
-        state = TabManager.GetActivePage()?.GetOrCreateState<SpeedCombinedState>(ECalcType.SpeedCombined.ToString())
+        state = TabManager.GetActivePage()?.GetOrCreateState<SpeedCombinedState>(ECalcType.SPEED_COMBINED.ToString())
                 ?? new SpeedCombinedState();
         // This rebuilds the result lines from the restored inputs. surfaceResults itself is not
         // part of the stored state.

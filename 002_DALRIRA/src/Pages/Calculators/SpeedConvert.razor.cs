@@ -157,7 +157,7 @@ namespace DALRIRA.Pages.Calculators
                 "Speed",
                 state.Speed,
                 TabManager.GetActivePage()?.TabState,
-                inputs: new() { { "V", state.Velocity.ToString("G") } },
+                inputValues: new() { { "V", state.Velocity.ToString("G") } },
                 steps: BuildSteps());
         }
         /// <summary>
@@ -179,7 +179,7 @@ namespace DALRIRA.Pages.Calculators
             // State is looked up on the active tab by the calculator type name, so the values
             // belong to that tab. With no active page, a fresh state is held only by this
             // component.
-            state = TabManager.GetActivePage()?.GetOrCreateState<SpeedConvertState>(ECalcType.SpeedConvert.ToString())
+            state = TabManager.GetActivePage()?.GetOrCreateState<SpeedConvertState>(ECalcType.SPEED_CONVERT.ToString())
                  ?? new SpeedConvertState();
         }
 

@@ -232,7 +232,7 @@ namespace DALRIRA.Pages.Calculators
 
         protected override void OnInitialized()
         {
-            state = TabManager.GetActivePage()?.GetOrCreateState<SpeedCsState>(ECalcType.SpeedCs.ToString())
+            state = TabManager.GetActivePage()?.GetOrCreateState<SpeedCsState>(ECalcType.SPEED_CS.ToString())
                  ?? new SpeedCsState();
             // Runs once on load so restored state with a negative product shows the error instead
             // of reaching SqrtValue during the first render.
@@ -246,7 +246,7 @@ namespace DALRIRA.Pages.Calculators
                 "Speed",
                 state.Speed,
                 TabManager.GetActivePage()?.TabState,
-                inputs: new() { { "R", state.Radius.ToString("G") }, { "f", state.CoF.ToString("G") }, { "g", "32.2" } },
+                inputValues: new() { { "R", state.Radius.ToString("G") }, { "f", state.CoF.ToString("G") }, { "g", "32.2" } },
                 steps: BuildSteps());
         }
 

@@ -72,7 +72,7 @@ namespace DALRIRA.Pages.Calculators
             // State is kept on the active tab page under the calculator type name, so entered
             // values follow that tab. With no active page, a fresh state is used that nothing else
             // holds.
-            state = TabManager.GetActivePage()?.GetOrCreateState<SpeedFallState>(ECalcType.SpeedFall.ToString())
+            state = TabManager.GetActivePage()?.GetOrCreateState<SpeedFallState>(ECalcType.SPEED_FALL.ToString())
                     ?? new SpeedFallState();
             // This runs once at start so a restored state shows its result or error on the first
             // render.

@@ -155,7 +155,7 @@ namespace DALRIRA.Pages.Calculators
             // State is looked up on the active tab under the enum member's name. With no active
             // page, a fresh state attached to no tab is used instead.
             state = TabManager.GetActivePage()?.GetOrCreateState<SpeedFromRPMState>(
-                Enum.GetName(typeof(ECalcType), ECalcType.ESpeedFromRPM)!)
+                Enum.GetName(typeof(ECalcType), ECalcType.SPEED_TO_RPM)!)
                 ?? new();
         }
 

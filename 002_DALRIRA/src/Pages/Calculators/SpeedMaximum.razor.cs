@@ -298,7 +298,7 @@ public class SpeedMaximum : ComponentBase
         // The state is kept by the active tab under the SpeedMaximum key, so inputs survive when
         // the component is rebuilt in the same tab. With no active page, a fresh state is used
         // that is not stored anywhere.
-        state = TabManager.GetActivePage()?.GetOrCreateState<SpeedMaximumState>(ECalcType.SpeedMaximum.ToString())
+        state = TabManager.GetActivePage()?.GetOrCreateState<SpeedMaximumState>(ECalcType.SPEED_MAXIMUM.ToString())
             ?? new SpeedMaximumState();
     }
 

@@ -264,7 +264,7 @@ namespace DALRIRA.Pages.Calculators
             // State is kept per page under the MinimumSpeed key, so the inputs survive when the
             // user navigates away and back within the same tab. With no active page, a fresh state
             // is used and is not stored anywhere.
-            state = TabManager.GetActivePage()?.GetOrCreateState<SpeedMinimumState>(ECalcType.MinimumSpeed.ToString())
+            state = TabManager.GetActivePage()?.GetOrCreateState<SpeedMinimumState>(ECalcType.SPEED_MINIMUM.ToString())
                    ?? new SpeedMinimumState();
         }
         /// <summary>

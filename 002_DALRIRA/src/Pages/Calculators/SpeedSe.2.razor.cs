@@ -312,7 +312,7 @@ namespace DALRIRA.Pages.Calculators
             // when the component is re-created for the same tab. With no active page, a fresh
             // state object is used and nothing persists.
             this.state = TabManager.GetActivePage()?
-                .GetOrCreateState<SpeedSeState>(ECalcType.SpeedSe.ToString())
+                .GetOrCreateState<SpeedSeState>(ECalcType.SPEED_SE.ToString())
                 ?? new SpeedSeState();
         }
         private void AddVariable()

@@ -28,7 +28,7 @@ public class SpeedVeh2 : ComponentBase
     /// State is kept per tab under the calculator type's name, so values survive navigating away
     /// and back; without an active page a fresh, unshared state is used instead.
     /// </summary>
-    protected override void OnInitialized() => state = this.TabManager.GetActivePage()?.GetOrCreateState<SpeedVeh2State>(nameof(DataProvider.ECalcType.SpeedVeh2))
+    protected override void OnInitialized() => state = this.TabManager.GetActivePage()?.GetOrCreateState<SpeedVeh2State>(nameof(DataProvider.ECalcType.SPEED_VEH_2))
                                         ?? new SpeedVeh2State();
 
     /// <summary>

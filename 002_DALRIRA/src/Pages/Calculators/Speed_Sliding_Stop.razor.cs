@@ -41,7 +41,7 @@ public class SpeedSlidingStop : ComponentBase
         // The state is taken from the active tab, so the inputs are kept when the user leaves the
         // tab and comes back. If no page is active, a new state is made that nothing else keeps.
         state = this.TabManager.GetActivePage()?
-            .GetOrCreateState<SpeedSlidingStopState>(ECalcType.SpeedSlidingStop.ToString())
+            .GetOrCreateState<SpeedSlidingStopState>(ECalcType.SPEED_SLIDING_STOP.ToString())
             ?? new SpeedSlidingStopState();
     }
 

@@ -5,7 +5,6 @@ using Microsoft.JSInterop;
 using DataProvider;
 using DataProvider.Models;
 using DataProvider.Services;
-using DALRIRA.Services;
 using DALRIRA.Shared;
 using System;
 using System.Collections.Generic;
@@ -27,7 +26,7 @@ public class ThreeSixtyMomentumCombined : ComponentBase
         // State is stored per tab under the calculator-type key, so inputs survive navigating away
         // and back. Without an active page a fresh, unshared state is used and nothing persists.
         state = TabManager.GetActivePage()?
-            .GetOrCreateState<ThreeSixtyMomentumCombinedState>(ECalcType.ThreeSixtyMomentumCombined.ToString())
+            .GetOrCreateState<ThreeSixtyMomentumCombinedState>(ECalcType.MOMENTUM_360_COMBINED.ToString())
             ?? new ThreeSixtyMomentumCombinedState();
     }
 

@@ -22,7 +22,7 @@ public class ThreeSixtyMomentumS1 : ComponentBase
         // State is kept per tab under the calculator type name, so values survive navigation
         // within a tab. Without an active page, the page gets a fresh state that nothing else
         // holds.
-        state = TabManager.GetActivePage()?.GetOrCreateState<ThreeSixtyMomentumS1State>(ECalcType.ThreeSixtyMomentumS1.ToString()) ?? new ThreeSixtyMomentumS1State();
+        state = TabManager.GetActivePage()?.GetOrCreateState<ThreeSixtyMomentumS1State>(ECalcType.MOMENTUM_360_S1.ToString()) ?? new ThreeSixtyMomentumS1State();
     }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)

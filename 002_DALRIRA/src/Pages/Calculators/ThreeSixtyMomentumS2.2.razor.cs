@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Components.Web;
 using DataProvider;
 using DataProvider.Models;
 using DataProvider.Services;
-using DALRIRA.Services;
 using DALRIRA.Shared;
 using Calculators._360Momentum;
 using System;
@@ -250,7 +249,7 @@ public class ThreeSixtyMomentumS2 : ComponentBase
         // The state is taken from the active tab keyed by the calculator type name, so inputs
         // survive page switches within that tab; without an active page a fresh state is used and
         // is not kept.
-        state = TabManager.GetActivePage()?.GetOrCreateState<ThreeSixtyMomentumS2State>(ECalcType.ThreeSixtyMomentumS2.ToString()) ?? new ThreeSixtyMomentumS2State();
+        state = TabManager.GetActivePage()?.GetOrCreateState<ThreeSixtyMomentumS2State>(ECalcType.MOMENTUM_360.ToString()) ?? new ThreeSixtyMomentumS2State();
     }
 
     /// <summary>

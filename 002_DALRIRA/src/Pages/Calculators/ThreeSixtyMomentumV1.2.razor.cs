@@ -245,7 +245,7 @@ public class ThreeSixtyMomentumV1 : ComponentBase
     /// switching tabs. With no active page, a fresh state is used that belongs to no tab.
     /// </summary>
     protected override void OnInitialized()
-        => _state = TabManager.GetActivePage()?.GetOrCreateState<DataProvider.Models.ThreeSixtyMomentumV1State>(DataProvider.ECalcType.ThreeSixtyMomentumV1.ToString()) ?? new DataProvider.Models.ThreeSixtyMomentumV1State();
+        => _state = TabManager.GetActivePage()?.GetOrCreateState<DataProvider.Models.ThreeSixtyMomentumV1State>(DataProvider.ECalcType.MOMENTUM_360_V1.ToString()) ?? new DataProvider.Models.ThreeSixtyMomentumV1State();
 
     /// <summary>
     /// Tab title falls back to "Calculator" when there is no active page. Tab state is then passed

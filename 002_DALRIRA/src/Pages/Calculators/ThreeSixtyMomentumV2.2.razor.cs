@@ -28,7 +28,7 @@ namespace DALRIRA.Pages.Calculators
         {
             // Reusing the active tab's state object keeps the entered values when the user
             // switches tabs. A fresh state is only used when no page is active.
-            state = TabManager.GetActivePage()?.GetOrCreateState<ThreeSixtyMomentumV2State>(DataProvider.ECalcType.ThreeSixtyMomentumV2.ToString()) ?? new ThreeSixtyMomentumV2State();
+            state = TabManager.GetActivePage()?.GetOrCreateState<ThreeSixtyMomentumV2State>(DataProvider.ECalcType.MOMENTUM_360_V2.ToString()) ?? new ThreeSixtyMomentumV2State();
         }
 
         /// <summary>

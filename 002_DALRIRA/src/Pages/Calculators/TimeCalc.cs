@@ -238,7 +238,7 @@ namespace DALRIRA.Pages.Calculators
             // State is fetched from the active page under the calculator-type name. Inputs
             // therefore live with that page rather than this component instance. With no active
             // page, a fresh state is used that only this instance holds.
-            state = TabManager.GetActivePage()?.GetOrCreateState<TimeDState>(ECalcType.TimeD.ToString())
+            state = TabManager.GetActivePage()?.GetOrCreateState<TimeDState>(ECalcType.TIME_D.ToString())
                     ?? new TimeDState();
             // Runs once on load so a restored state gets a fresh result and error status before
             // the first render.
@@ -514,7 +514,7 @@ namespace DALRIRA.Pages.Calculators
         {
             // TimeG is not recomputed on load. The stored TimeG is shown until an input changes,
             // unlike the distance page, which calls Formulate here.
-            state = TabManager.GetActivePage()?.GetOrCreateState<TimeGState>(ECalcType.TimeG.ToString())
+            state = TabManager.GetActivePage()?.GetOrCreateState<TimeGState>(ECalcType.TIME_G.ToString())
                     ?? new TimeGState();
         }
 

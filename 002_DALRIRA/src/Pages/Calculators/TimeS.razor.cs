@@ -221,7 +221,7 @@ namespace DALRIRA.Pages.Calculators
         protected override void OnInitialized()
         {
             state = TabManager.GetActivePage()?
-                .GetOrCreateState<TimeSState>(ECalcType.TimeS.ToString())
+                .GetOrCreateState<TimeSState>(ECalcType.TIME_S.ToString())
                 ?? new TimeSState();
         }
 

@@ -166,7 +166,7 @@ namespace DALRIRA.Pages.Calculators
             // State is held by the active page under the calculator type's name, so inputs and
             // result survive this component being rebuilt, for example on a tab switch. With no
             // active page, a fresh state is used and is not kept anywhere.
-            state = TabManager.GetActivePage()?.GetOrCreateState<TimeVaState>(ECalcType.TimeVa.ToString()) ?? new TimeVaState();
+            state = TabManager.GetActivePage()?.GetOrCreateState<TimeVaState>(ECalcType.TIME_VA.ToString()) ?? new TimeVaState();
         }
 
         /// <summary>
@@ -178,10 +178,10 @@ namespace DALRIRA.Pages.Calculators
         {
             savedVariables.Add(
                 calculatorName: TabManager.GetActivePage()?.Title ?? "Calculator",
-                label: "Time",
+                variableName: "Time",
                 value: state.TimeVa,
                 tabState: TabManager.GetActivePage()?.TabState,
-                inputs: new Dictionary<string, string>
+                inputValues: new Dictionary<string, string>
                 {
                     { "cyneNia", state.CyneNia.ToString("G") },
                     { "a", state.ADRate.ToString("G") }

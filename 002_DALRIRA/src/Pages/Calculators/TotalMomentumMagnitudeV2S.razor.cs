@@ -174,7 +174,7 @@ public class TotalMomentumMagnitudeV2S : ComponentBase
         // The state is stored per active tab under the calculator-type key, so inputs survive
         // navigation. If there is no active page, a fresh unsaved state is used and the inputs are
         // lost when the component is disposed.
-        state = TabManager.GetActivePage()?.GetOrCreateState<TotalMomentumMagnitudeV2SState>(ECalcType.TotMomMag2S.ToString()) ?? new TotalMomentumMagnitudeV2SState();
+        state = TabManager.GetActivePage()?.GetOrCreateState<TotalMomentumMagnitudeV2SState>(ECalcType.TOTAL_MOMENTUM_MAGNITUDE_V_2S.ToString()) ?? new TotalMomentumMagnitudeV2SState();
     }
 
     private void AddVariable()

@@ -248,7 +248,7 @@ public class TotalMomentumMagnitudeV2V : Microsoft.AspNetCore.Components.Compone
     {
         // State is keyed by the calc type name on the active tab, so each tab keeps its own
         // inputs. With no active page, a fresh state is used that no tab holds.
-        state = TabManager.GetActivePage()?.GetOrCreateState<DataProvider.Models.TotalMomentumMagnitudeV2VState>(DataProvider.ECalcType.TotalMomentumMagnitudeV2V.ToString()) ?? new DataProvider.Models.TotalMomentumMagnitudeV2VState();
+        state = TabManager.GetActivePage()?.GetOrCreateState<DataProvider.Models.TotalMomentumMagnitudeV2VState>(DataProvider.ECalcType.TOTAL_MOMENTUM_MAGNITUDE_V_2V.ToString()) ?? new DataProvider.Models.TotalMomentumMagnitudeV2VState();
     }
 
     private void AddVariable()

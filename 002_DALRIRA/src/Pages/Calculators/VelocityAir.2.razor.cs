@@ -453,7 +453,7 @@ namespace DALRIRA.Pages.Calculators
             // The state is fetched per tab and keyed by the calculator type, so switching tabs and
             // coming back keeps the entered values. A new state is used only when there is no
             // active page, and in that case nothing persists.
-            state = TabManager.GetActivePage()?.GetOrCreateState<VelocityAirState>(ECalcType.VelocityAir.ToString())
+            state = TabManager.GetActivePage()?.GetOrCreateState<VelocityAirState>(ECalcType.VELOCITY_AIR.ToString())
                     ?? new VelocityAirState();
         }
 

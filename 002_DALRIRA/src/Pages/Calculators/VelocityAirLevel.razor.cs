@@ -252,7 +252,7 @@ namespace DALRIRA.Pages.Calculators
             // fresh state is used, and nothing outside this component holds it.
             state = TabManager.GetActivePage()?
                         .GetOrCreateState<VelocityAirLevelState>(
-                            DataProvider.ECalcType.VelocityAirLevel.ToString()
+                            DataProvider.ECalcType.VELOCITY_AIR_LEVEL.ToString()
                         )
                     ?? new VelocityAirLevelState();
             // Recomputes at once so a restored negative drop shows its error and a restored pair

@@ -221,7 +221,7 @@ namespace DALRIRA.Pages.Calculators
             // State is keyed by the calculator type name on the active page, so the inputs persist
             // on that page. With no active page, a fresh state is used that is not stored
             // anywhere.
-            state = TabManager.GetActivePage()?.GetOrCreateState<VelocityAngleState>(ECalcType.Calculator_VelocityAngle.ToString()) ?? new VelocityAngleState();
+            state = TabManager.GetActivePage()?.GetOrCreateState<VelocityAngleState>(ECalcType.VELOCITY_ANGLE.ToString()) ?? new VelocityAngleState();
             // This runs before the first render, so restored inputs that give a negative radical
             // show the error immediately.
             Formulate();

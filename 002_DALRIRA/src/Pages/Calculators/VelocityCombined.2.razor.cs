@@ -273,7 +273,7 @@ namespace DALRIRA.Pages.Calculators
         protected override void OnInitialized()
         {
             state = TabManager.GetActivePage()
-                            ?.GetOrCreateState<VelocityCombinedState>(DataProvider.ECalcType.VelocityCombined.ToString())
+                            ?.GetOrCreateState<VelocityCombinedState>(DataProvider.ECalcType.VELOCITY_COMBINED.ToString())
                     ?? new VelocityCombinedState();
         }
 
@@ -284,11 +284,11 @@ namespace DALRIRA.Pages.Calculators
         private void AddVariable()
         {
             savedVariables.Add(
-                sourceFile: TabManager.GetActivePage()?.Title ?? "Calculator",
-                valueName: "Velocity",
+                calculatorName: TabManager.GetActivePage()?.Title ?? "Calculator",
+                variableName: "Velocity",
                 value: state.VelocityCombined,
                 tabState: TabManager.GetActivePage()?.TabState,
-                inputs: new()
+                inputValues: new()
                 {
                     ["V_o"] = state.VelocityOriginal.ToString("G"),
                     ["d"] = state.Distance.ToString("G"),

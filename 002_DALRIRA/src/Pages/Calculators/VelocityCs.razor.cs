@@ -254,7 +254,7 @@ namespace DALRIRA.Pages.Calculators
             // State is kept on the active page under the VelocityCs key, so inputs and result
             // survive this component being recreated. With no active page, a fresh state is used
             // and is not stored anywhere.
-            state = TabManager.GetActivePage()?.GetOrCreateState<VelocityCsState>(ECalcType.VelocityCs.ToString())
+            state = TabManager.GetActivePage()?.GetOrCreateState<VelocityCsState>(ECalcType.VELOCITY_CS.ToString())
                     ?? new VelocityCsState();
             // Runs once on load so restored inputs show their result or error straight away, not
             // only after the next edit.
@@ -268,10 +268,10 @@ namespace DALRIRA.Pages.Calculators
             // with the same five steps the page shows.
             savedVariables.Add(
                 TabManager.GetActivePage()?.Title ?? "Calculator",
-                paramName: "Velocity",
-                paramValue: state.Velocity,
+                variableName: "Velocity",
+                value: state.Velocity,
                 tabState: TabManager.GetActivePage()?.TabState,
-                variables: new Dictionary<string, string>
+                inputValues: new Dictionary<string, string>
                 {
                     { "R", state.Radius.ToString("G") },
                     { "f", state.CoF.ToString("G") },

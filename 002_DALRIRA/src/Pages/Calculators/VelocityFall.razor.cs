@@ -346,7 +346,7 @@ public class VelocityFall : ComponentBase
         // by this component.
         state =
             TabManager.GetActivePage()?.GetOrCreateState<VelocityFallState>(
-                nameof(ECalcType.VelocityFall)
+                nameof(ECalcType.VELOCITY_FALL)
             )
             ?? new VelocityFallState();
         // Besides seeding the velocity, this also raises any error that the persisted inputs

@@ -230,7 +230,7 @@ namespace DALRIRA.Pages.Calculators
             // State is stored on the active tab under the calculator type name, so inputs survive
             // switching tabs. Without an active page, a fresh state is used that is not stored
             // anywhere.
-            state = this.TabManager.GetActivePage()?.GetOrCreateState<VelocityKeState>(ECalcType.VelocityKe.ToString())
+            state = this.TabManager.GetActivePage()?.GetOrCreateState<VelocityKeState>(ECalcType.VELOCITY_KE.ToString())
                     ?? new VelocityKeState();
             // Runs once here so that restored inputs show the right error or result on the first
             // render.

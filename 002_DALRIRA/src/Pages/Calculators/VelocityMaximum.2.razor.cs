@@ -2,7 +2,6 @@ using Calculators.Searle;
 using DataProvider;
 using DataProvider.Models;
 using DataProvider.Services;
-using DALRIRA.Services;
 using DALRIRA.Shared;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -28,7 +27,7 @@ public class VelocityMaximum : ComponentBase
         // State is keyed by calculator type on the active page, so reopening the tab restores its
         // inputs. Without an active page, a fresh state is used that is not kept anywhere.
         state = TabManager.GetActivePage()?.GetOrCreateState<VelocityMaximumState>(
-            ECalcType.VelocityMaximum.ToString()) ?? new VelocityMaximumState();
+            ECalcType.VELOCITY_MAXIMUM.ToString()) ?? new VelocityMaximumState();
     }
 
     private void AddVariable()

@@ -347,7 +347,7 @@ namespace DALRIRA.Pages.Calculators
             // tab restores r, f and θ. With no active page, a fresh state is used that belongs to
             // no tab and is lost with the component.
             state = TabManager.GetActivePage()?.GetOrCreateState<VelocityMinimumState>(
-                ECalcType.VelocityMinimum.ToString()) ?? new();
+                ECalcType.VELOCITY_MINIMUM.ToString()) ?? new();
         }
 
         #endregion

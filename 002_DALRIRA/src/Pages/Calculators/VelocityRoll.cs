@@ -226,7 +226,7 @@ namespace DALRIRA.Pages.Calculators
         /// </summary>
         protected override void OnInitialized()
         {
-            state = TabManager.GetActivePage()?.GetOrCreateState<VelocityRollState>(ECalcType.VelocityRoll.ToString())
+            state = TabManager.GetActivePage()?.GetOrCreateState<VelocityRollState>(ECalcType.VELOCITY_ROLL.ToString())
                 ?? new VelocityRollState();
             // Recomputes so that errorMessage and Velocity match any restored inputs before the
             // first render.

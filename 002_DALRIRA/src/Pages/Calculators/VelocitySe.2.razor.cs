@@ -338,7 +338,7 @@ public class VelocitySe : ComponentBase
         // survive leaving and re-rendering the page. A fresh, unshared state is used only when
         // there is no active page.
         state = TabManager.GetActivePage()
-            ?.GetOrCreateState<VelocitySeState>(ECalcType.CriticalSpeedS.ToString())
+            ?.GetOrCreateState<VelocitySeState>(ECalcType.VELOCITY_SE.ToString())
             ?? new VelocitySeState();
 
     }
@@ -349,11 +349,11 @@ public class VelocitySe : ComponentBase
         // active), the inputs as "G"-formatted strings and the steps as plain text, so it can be
         // shown without this page.
         savedVariables.Add(
-            source: TabManager.GetActivePage()?.Title ?? "Calculator",
-            label: "Velocity",
+            calculatorName: TabManager.GetActivePage()?.Title ?? "Calculator",
+            variableName: "Velocity",
             value: state.Velocity,
-            parent: TabManager.GetActivePage()?.TabState,
-            inputs: new()
+            tabState: TabManager.GetActivePage()?.TabState,
+            inputValues: new()
         {
             { "R", state.Radius.ToString("G") },
             { "f", state.CoF.ToString("G") },

@@ -213,7 +213,7 @@ public class VelocitySlidingStop : ComponentBase
     {
         // Pull persisted inputs from the active tab's state dictionary (survives
         // navigation). Falls back to a fresh state if nothing's been stored yet.
-        state = TabManager.GetActivePage()?.GetOrCreateState<VelocitySlidingStopState>(ECalcType.VelocitySlidingStop.ToString())
+        state = TabManager.GetActivePage()?.GetOrCreateState<VelocitySlidingStopState>(ECalcType.VELOCITY_SLIDING_STOP.ToString())
                 ?? new VelocitySlidingStopState();
     }
 
@@ -231,11 +231,11 @@ public class VelocitySlidingStop : ComponentBase
         // it was even if inputs change later.
         var steps = BuildSteps();
         savedVariables.Add(
-            source: TabManager.GetActivePage()?.Title ?? "Calculator",
-            name: "Velocity",
+            calculatorName: TabManager.GetActivePage()?.Title ?? "Calculator",
+            variableName: "Velocity",
             value: state.Velocity,
             tabState: TabManager.GetActivePage()?.TabState,
-            typedInputs: inputs,
+            inputValues: inputs,
             steps: steps);
     }
 

@@ -182,7 +182,7 @@ namespace DALRIRA.Pages.Calculators
             // The state is looked up on the active page under the calc type name, so every visit
             // to this tab reuses the same object. With no active page a fresh state is used, and
             // its values are lost once the component goes away.
-            state = this.TabManager.GetActivePage()?.GetOrCreateState<WorkCoFState>(ECalcType.WorkCoefficientOfFriction.ToString()) ?? new WorkCoFState();
+            state = this.TabManager.GetActivePage()?.GetOrCreateState<WorkCoFState>(ECalcType.WORK_COF.ToString()) ?? new WorkCoFState();
         }
 
         void Formulate()
