@@ -38,6 +38,25 @@ public class CalculatorPageTests
         Assert.NotEmpty(saved.Steps!);
     }
 
+    public static TheoryData<Type, string, decimal[], string> Errors => new()
+    {
+        { typeof(VelocityKe), "Velocity with KE and Weight", new[] { 100m, 0m }, "Cannot divide by a zero Weight" },
+    };
+
+    /// <summary>An input the calc rejects shows the page's message in place of a result.</summary>
+    [Theory, MemberData(nameof(Errors))]
+    public void Page_shows_its_error_instead_of_a_result(Type page, string title, decimal[] inputs, string message)
+    {
+        using var ctx = new AppTestContext();
+        var cut = OpenInTab(ctx, page, title);
+
+        for (var i = inputs.Length - 1; i >= 0; i--)
+            cut.FindAll("input[inputmode=decimal]")[i].Input(inputs[i].ToString(CultureInfo.InvariantCulture));
+
+        Assert.Contains(message, cut.Find(".calc-error-banner").TextContent);
+        Assert.DoesNotContain(cut.FindAll("button"), b => b.TextContent.Contains("Save Variable"));
+    }
+
     /// <summary>Creates the tab through TabService, as NavMenu does, and renders its content.</summary>
     internal static IRenderedComponent<ContainerFragment> OpenInTab(AppTestContext ctx, Type page, string title)
     {
