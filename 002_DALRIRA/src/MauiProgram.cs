@@ -145,6 +145,9 @@ public static class MauiProgram
         // changes after startup still updates the gate.
         licenseService.CheckLicense();
 
+        // Saved favourites are read once, before NavMenu first lists them.
+        app.Services.GetRequiredService<IFavoritesService>().LoadAsync().GetAwaiter().GetResult();
+
         // Clean up any leftover updater run directories from previous updates.
         _ = Task.Run(() => UpdateInstallService.CleanUpUpdaterRunDirs());
 
