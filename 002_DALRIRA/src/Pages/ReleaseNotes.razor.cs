@@ -39,7 +39,7 @@ namespace DALRIRA.Pages
             // the diff treat each release as a different kind of node and rebuild it. Releases are
             // not keyed, so inserting an entry at the top makes the diff compare every later entry
             // position by position against its former neighbour.
-            foreach (var release in _releases)
+            foreach (var release in DALRIRA.Features.ReleaseNotes.ReleaseNotesData.Releases)
             {
                 // Each release becomes one changelog-entry block holding a version line, a date
                 // line and a bulleted list. The class names tie this markup to the app's
