@@ -22,7 +22,7 @@ public class ProjectTemplateService : IProjectTemplateService
                 "Acceleration / Deceleration Rate",
                 "Time from Distance and Friction",
                 "Constant Velocity",
-                "Inline Momentum - Veh 1 Speed"
+                "Inline Momentum"
             }
         ),
         new ProjectTemplate(
@@ -35,7 +35,7 @@ public class ProjectTemplateService : IProjectTemplateService
             {
                 "Speed Sliding To Stop",
                 "Speed Combined",
-                "Inline Momentum - Veh 1 Speed",
+                "Inline Momentum",
                 "CyneNia Vehicle 1",
                 "CyneNia Vehicle 2 (from Speed)"
             }
