@@ -1,5 +1,8 @@
 using System.Runtime.CompilerServices;
 
+// The services keep their files in the same folders for every test, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DALRIRA.Tests;
 
 /// <summary>

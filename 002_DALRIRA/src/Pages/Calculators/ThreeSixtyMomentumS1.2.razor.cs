@@ -284,8 +284,12 @@ public class ThreeSixtyMomentumS1 : ComponentBase
     /// This is the only place state.S1 changes, and it runs after every edit or drop. The step
     /// helpers are recomputed on each render instead.
     /// </summary>
-    void Formulate() =>
+    void Formulate()
+    {
+        // The result shows "?" while a weight is zero; the calc would divide by it and throw.
+        if (state.W1 == 0m || state.W2 == 0m) return;
         state.S1 = calc.Calculate(state.W1, state.W2, state.Sf1, state.Dep1Deg, state.Sf2, state.Dep2Deg, state.S2, state.App2Deg);
+    }
 
     /// <summary>
     /// A drop only applies while a drag is active and the dragged value is a decimal; any other

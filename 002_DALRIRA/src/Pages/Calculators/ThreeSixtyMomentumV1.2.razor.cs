@@ -238,7 +238,11 @@ public class ThreeSixtyMomentumV1 : ComponentBase
     /// fall out of step.
     /// </summary>
     private void Formulate()
-        => _state.V1 = calc.Calculate(_state.W1, _state.W2, _state.Vf1, _state.Dep1Deg, _state.Vf2, _state.Dep2Deg, _state.V2, _state.App2Deg);
+    {
+        // The result shows "?" while a weight is zero; the calc would divide by it and throw.
+        if (_state.W1 == 0m || _state.W2 == 0m) return;
+        _state.V1 = calc.Calculate(_state.W1, _state.W2, _state.Vf1, _state.Dep1Deg, _state.Vf2, _state.Dep2Deg, _state.V2, _state.App2Deg);
+    }
 
     /// <summary>
     /// State is fetched per active tab, keyed by the calculation type name, so values survive

@@ -20,7 +20,9 @@ namespace DALRIRA.Pages.Calculators
         private void Formulate()
         {
             // Every input change and drop recomputes V2 here. The shown markup treats V2 as
-            // unknown when either weight is zero and prints "?" instead of the stored value.
+            // unknown when either weight is zero and prints "?" instead of the stored value; the
+            // calc would divide by that zero and throw, so it is not run then.
+            if (state.W1 == 0m || state.W2 == 0m) return;
             state.V2 = calc.Calculate(state.W1, state.W2, state.Vf1, state.Dep1Deg, state.Vf2, state.Dep2Deg, state.V1, state.App1Deg);
         }
 
