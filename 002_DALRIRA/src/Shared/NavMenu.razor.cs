@@ -1581,7 +1581,7 @@ namespace DALRIRA.Shared
                 __builder.OpenComponent(1043, typeof(NavLink));
                 __builder.AddAttribute(1044, "class", "nav-link");
                 __builder.AddAttribute(1045, "href", "javascript:void(0)");
-                __builder.AddAttribute(1046, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => AddNewTab<SpeedAngle>("Speed Angle")));
+                __builder.AddAttribute(1046, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => AddNewTab<SpeedAngle>("Speed from Angle")));
                 __builder.AddAttribute(1047, "ChildContent", (RenderFragment)((__builder2) =>
                 {
                     __builder2.AddMarkupContent(1048, "\r\n                        Speed Angle\r\n                    ");

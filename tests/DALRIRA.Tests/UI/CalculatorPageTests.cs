@@ -28,7 +28,7 @@ public class CalculatorPageTests
         // W = F d = 512.5 × 20
         { typeof(Work), "Work", new[] { 512.5m, 20m }, 10250m },
         // V = S × 88/60 = 45 × 88 / 60
-        { typeof(VelocityConvert), "Velocity Convert", new[] { 45m }, 66m },
+        { typeof(VelocityConvert), "MPH to FPS", new[] { 45m }, 66m },
         // S_h = cos θ × S = 0.5 × 50
         { typeof(SpeedHorizontal), "Horizontal Speed", new[] { 60m, 50m }, 25m },
         // S_v = sin θ × S = 0.5 × 45
@@ -156,7 +156,7 @@ public class CalculatorPageTests
         // s = 2.73 × d / (cos θ × √(h + d × tan θ)) = 87.36 / (cos 45° × √50) = 87.36 / 5 = 17.472
         { typeof(SpeedAir), "Speed Airborne", new[] { 32m, 18m, 45m }, 17.47m },
         // s = √(30 × f × d) / (cos θ + f × sin θ) = 30 / (0.5 + 0.5 × 0.8660) = 32.153…
-        { typeof(SpeedAngle), "Speed Angle", new[] { 60m, 0.5m, 60m }, 32.15m },
+        { typeof(SpeedAngle), "Speed from Angle", new[] { 60m, 0.5m, 60m }, 32.15m },
         // s = √(s₀² + 30 × d × f) = √(1600 + 900)
         { typeof(SpeedCombined), "Speed Combined", new[] { 40m, 60m, 0.5m }, 50m },
         // s = V / (22/15) = 100 × 15 / 22 = 68.181…
