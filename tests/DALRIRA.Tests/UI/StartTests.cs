@@ -1,11 +1,36 @@
+using System.Text.Json;
 using Bunit;
 using DALRIRA.Pages;
 using DataProvider.Services;
+using Microsoft.AspNetCore.Components.WebView.Maui;
+using Microsoft.Maui;
+using Microsoft.Maui.Controls;
 
 namespace DALRIRA.Tests.UI;
 
 public class StartTests
 {
+    [Fact]
+    public void The_app_starts_unlicensed_with_a_window_whose_web_view_mounts_Main_on_the_shipped_host_page()
+    {
+        var app = MauiProgram.CreateMauiApp();
+        Assert.False(((LicenseService)app.Services.GetService(typeof(LicenseService))!).IsLicensed);
+
+        var application = (IApplication)app.Services.GetService(typeof(IApplication))!;
+        var window = Assert.IsType<Window>(application.CreateWindow(null));
+        var webView = Assert.IsType<BlazorWebView>(Assert.IsType<MainPage>(window.Page).Content);
+        var root = Assert.Single(webView.RootComponents);
+        Assert.Equal(("#app", typeof(Main)), (root.Selector, root.ComponentType));
+        Assert.Equal("wwwroot/index.html", webView.HostPage);
+
+        // The build's static-web-assets manifest maps the host page (wwwroot served from "/") to
+        // the file it ships.
+        using var manifest = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "DALRIRA.staticwebassets.runtime.json")));
+        var asset = manifest.RootElement.GetProperty("Root").GetProperty("Children").GetProperty("index.html").GetProperty("Asset");
+        var contentRoot = manifest.RootElement.GetProperty("ContentRoots")[asset.GetProperty("ContentRootIndex").GetInt32()].GetString()!;
+        Assert.Contains("<div id=\"app\">", File.ReadAllText(Path.Combine(contentRoot, asset.GetProperty("SubPath").GetString()!)));
+    }
+
     [Fact]
     public void Main_shows_only_the_licence_page_while_unlicensed()
     {
