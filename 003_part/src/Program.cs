@@ -102,7 +102,9 @@ internal class Program
             var startInfo = new ProcessStartInfo(installerPath);
             startInfo.Arguments = "/VERYSILENT /SUPPRESSMSGBOXES /NORESTART /LOG=\"" + innoLogPath + "\"";
             startInfo.UseShellExecute = true;
-            startInfo.Verb = "runas";
+            // Elevation is asked for where the system has it; elsewhere shell execute knows no such verb.
+            if (OperatingSystem.IsWindows())
+                startInfo.Verb = "runas";
 
             using var installProcess = Process.Start(startInfo);
             installProcess?.WaitForExit();
