@@ -1,0 +1,108 @@
+using Bunit;
+using DALRIRA.Pages;
+using DataProvider.Models;
+using DataProvider.Services;
+using static DALRIRA.Tests.UI.ScreenTests;
+
+namespace DALRIRA.Tests.UI;
+
+/// <summary>The calculators page (menu, tabs, saved solutions) and the formula suggestion page.</summary>
+public class CalculatorScreenTests
+{
+    [Fact]
+    public void Menu_links_open_tabs_and_closing_one_activates_the_other()
+    {
+        using var ctx = new AppTestContext();
+        var page = ctx.Render<CalculatorsPage>();
+
+        Open(page, "Speed with KE and Weight");
+        Open(page, "Velocity with KE and Weight");
+        Assert.Equal(new[] { "Speed with KE and Weight", "Velocity with KE and Weight" }, page.FindAll(".tab-link").Select(t => t.TextContent));
+        Assert.Equal("Velocity with KE and Weight", page.Find(".tab.active .tab-link").TextContent);
+        Assert.Contains("Velocity with KE and Weight", page.Find("[role=tabpanel] h3").TextContent);
+
+        page.Find("a[aria-label='Close tab Velocity with KE and Weight']").Click();
+
+        Assert.Equal("Speed with KE and Weight", page.Find(".tab.active .tab-link").TextContent);
+        Assert.Contains("Speed with KE and Weight", page.Find("[role=tabpanel] h3").TextContent);
+    }
+
+    [Fact]
+    public async Task Star_adds_the_calculator_to_favourites()
+    {
+        using var ctx = new AppTestContext();
+        var page = ctx.Render<CalculatorsPage>();
+        Open(page, "Speed Combined");
+
+        // The toggle saves the favourites file before its handler completes.
+        await page.Find(".formula-star-btn").ClickAsync(new());
+        page.Find(".nav-fav-parent").Click();
+
+        Assert.True(ctx.Get<IFavoritesService>().IsFavorite("Speed Combined"));
+        Assert.Contains(page.FindAll("#navsubmenu-favorites .nav-link"), l => l.TextContent == "Speed Combined");
+    }
+
+    [Fact]
+    public void Saved_variable_is_listed_reopens_its_calculator_and_is_removed_after_asking()
+    {
+        using var ctx = new AppTestContext();
+        var vehicle = new VehicleState { Year = "2018", Make = "Ford", Model = "Escape" };
+        OpenProject(ctx, vehicle);
+        ctx.Get<VehicleService>().CurrentVehicle = vehicle;
+        var page = ctx.Render<CalculatorsPage>();
+        Open(page, "Speed with KE and Weight");
+        page.FindAll("input[inputmode=decimal]")[1].Input("4000");
+        page.FindAll("input[inputmode=decimal]")[0].Input("50000");
+        Button(page, "button", "Save Variable").Click();
+
+        // S = √(30 KE / W) = √375, cut to 19.36
+        Assert.Equal("Speed with KE and Weight", page.Find(".saved-group-header").TextContent);
+        Assert.Equal("19.36", page.Find(".sv-value").TextContent);
+        page.Find("a.tab-close-btn").Click();
+        page.Find(".sv-open").Click();
+        Assert.Equal("Speed with KE and Weight", page.Find(".tab.active .tab-link").TextContent);
+        Assert.Equal(new[] { "50000", "4000" }, page.FindAll("input[inputmode=decimal]").Select(i => i.GetAttribute("value")));
+
+        page.Find(".sv-remove").Click();
+        Assert.Equal("Remove Speed?", page.Find(".tps-delete-msg").TextContent);
+        page.Find(".tps-confirm-yes").Click();
+        Assert.Empty(page.FindAll(".variable-item"));
+        Assert.Empty(ctx.Get<SavedVariablesService>().GetVariables());
+    }
+
+    [Fact]
+    public void Formula_suggestion_chains_two_formulas_and_shows_steps_and_provenance()
+    {
+        using var ctx = new AppTestContext();
+        var page = ctx.Render<FormulaSuggestion>();
+        foreach (var (key, value) in new[] { ("DISTANCE", "100"), ("COF", "0.7") })
+        {
+            page.Find(".fs-add-btn").Click();
+            page.FindAll("select.fs-variable-select").Last().Change(key);
+            page.FindAll(".fs-value-input").Last().Input(value);
+        }
+
+        Calculate(page, "Speed from Sliding Stop");
+        Calculate(page, "Convert Speed to Velocity (mph - ft/s)");
+
+        // S = √(30 × 100 × 0.7) = √2100, cut to 45.82; V = 45.82 × 88/60 = 67.2026…, cut to 67.20
+        var card = page.FindAll(".fs-result-card")[1];
+        Assert.Equal("Velocity = 67.2 ft/s", card.QuerySelector(".fs-result-value")!.TextContent);
+        Assert.Contains(card.QuerySelectorAll(".formula-box"), s => s.TextContent == "V = 45.82 × 1.466");
+        card.QuerySelector(".fs-derivation-toggle")!.Click();
+        var tree = page.FindAll(".fs-result-card")[1].QuerySelector(".prov-tree")!;
+        Assert.Contains("from Speed from Sliding Stop", tree.TextContent);
+        Assert.Equal(2, tree.QuerySelectorAll(".prov-list .prov-list .prov-item").Length);
+    }
+
+    private static void Open<T>(IRenderedComponent<T> page, string title) where T : Microsoft.AspNetCore.Components.IComponent
+    {
+        var section = page.Find("a.nav-link.parent:not(.nav-fav-parent)");
+        if (section.GetAttribute("aria-expanded") == "false") section.Click();
+        page.FindAll("a.nav-link").First(a => a.TextContent.Trim() == title).Click();
+    }
+
+    private static void Calculate(IRenderedComponent<FormulaSuggestion> page, string formula) =>
+        page.FindAll(".fs-formula-card").First(c => c.QuerySelector(".fs-formula-name")!.TextContent == formula)
+            .QuerySelector(".fs-calc-btn")!.Click();
+}
