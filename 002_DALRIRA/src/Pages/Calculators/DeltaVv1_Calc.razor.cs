@@ -265,6 +265,8 @@ public class SpeedVeh1 : ComponentBase
     /// </summary>
     private void Formulate()
     {
+        // The calc divides by W1 and throws while it is still zero.
+        if (state.W1 == 0m) return;
         state.Speed = calc.Calculate(state.PxTotal, state.PyTotal, state.P2x, state.P2y, state.W1);
     }
 

@@ -21,8 +21,12 @@ public class SpeedVeh2 : ComponentBase
     /// Every input path (typing or dropping a value) calls this after updating state, so Speed is
     /// only current if each new input handler also calls it.
     /// </summary>
-    private void Formulate() => state.Speed = calc.Calculate(
-        state.PxTotal, state.PyTotal, state.P1x, state.P1y, state.W2);
+    private void Formulate()
+    {
+        // The calc divides by W2 and throws while it is still zero.
+        if (state.W2 == 0m) return;
+        state.Speed = calc.Calculate(state.PxTotal, state.PyTotal, state.P1x, state.P1y, state.W2);
+    }
 
     /// <summary>
     /// State is kept per tab under the calculator type's name, so values survive navigating away
