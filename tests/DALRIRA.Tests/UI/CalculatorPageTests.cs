@@ -288,8 +288,25 @@ public class CalculatorPageTests
         { typeof(VelocityFall), "Velocity Fall", new[] { 10m, -20m, 0m }, "The value under the square root (±h ± d × tan θ) is zero or negative" },
     };
 
+    /// <summary>A minus sign typed by mistake makes these pages' radicands negative.</summary>
+    public static TheoryData<Type, string, decimal[], string> NegativeRadicands => new()
+    {
+        { typeof(SpeedAngle), "Speed from Angle", new[] { 100m, -0.68m, 10m }, "Cannot take the square root of a negative number" },
+        { typeof(SpeedMaximum), "Maximum Speed", new[] { 100m, -0.68m, 10m }, "Cannot take the square root of a negative number" },
+        { typeof(SpeedMinimum), "Minimum Speed", new[] { 100m, -0.68m, 10m }, "Cannot take the square root of a negative number" },
+        { typeof(SpeedSe), "Speed with Superelevation", new[] { 100m, -0.68m, 0.05m }, "Cannot take the square root of a negative number" },
+        { typeof(SpeedSlidingStop), "Speed Sliding To Stop", new[] { 100m, -0.68m }, "Cannot take the square root of a negative number" },
+        { typeof(VelocityMaximum), "Maximum Velocity", new[] { 100m, -0.68m, 10m }, "Cannot take the square root of a negative number" },
+        { typeof(VelocityMinimum), "Minimum Velocity", new[] { 100m, -0.68m, 10m }, "Cannot take the square root of a negative number" },
+        { typeof(VelocitySe), "Velocity with Superelevation", new[] { 100m, -0.68m, 0.05m }, "Cannot take the square root of a negative number" },
+        // V = √(V₀² + 64.4 d f) = √(900 − 4379.2)
+        { typeof(VelocityCombined), "Velocity Combined", new[] { 30m, 100m, -0.68m }, "Cannot take the square root of a negative number" },
+        // h + d × m = 10 − 50
+        { typeof(VelocityAir), "Velocity Airborne", new[] { 100m, 10m, -0.5m }, "The value under the square root (h + d × m) is zero or negative" },
+    };
+
     /// <summary>An input the calc rejects shows the page's message in place of a result.</summary>
-    [Theory, MemberData(nameof(Errors))]
+    [Theory, MemberData(nameof(Errors)), MemberData(nameof(NegativeRadicands))]
     public void Page_shows_its_error_instead_of_a_result(Type page, string title, decimal[] inputs, string message)
     {
         using var ctx = new AppTestContext();

@@ -305,7 +305,7 @@ public class SpeedAngle : ComponentBase
         // State is held on the active page, keyed by the calc type name, so values survive
         // switching away and back. With no active page, a fresh state is used that is attached to
         // no page.
-        state = (TabManager.GetActivePage()?.GetOrCreateState<SpeedAngleState>(ECalcType.SpeedAngle.ToString())
+        state = (TabManager.GetActivePage()?.GetOrCreateState<SpeedAngleState>(ECalcType.SPEED_ANGLE.ToString())
                  ?? new SpeedAngleState());
         // Runs once so that restored inputs show their error or result on the first render.
         Formulate();

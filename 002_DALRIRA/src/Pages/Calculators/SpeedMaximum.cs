@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DALRIRA.Shared;
 using DataProvider;
-using DataProvider.Interface;
 using DataProvider.Models;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -323,7 +322,7 @@ namespace DALRIRA.Pages.Calculators
             // inputs survive switching tabs. With no active page, a fresh state is used and
             // nothing is kept.
             state = TabManager.GetActivePage()?
-                .GetOrCreateState<SpeedMaximumState>(ECalcType.SpeedMaximum.ToString())
+                .GetOrCreateState<SpeedMaximumState>(ECalcType.SPEED_MAXIMUM.ToString())
                 ?? new SpeedMaximumState();
             // Runs once at start so restored inputs show their Speed or error on the first render.
             Formulate();

@@ -197,7 +197,7 @@ namespace DALRIRA.Pages.Calculators
         {
             // State is held by the active tab, so the values survive leaving and reopening the
             // page. With no active page, the state is fresh and is not kept.
-            state = TabManager.GetActivePage()?.GetOrCreateState<DataProvider.Models.SpeedMinimumState>(DataProvider.ECalcType.SpeedMinimum.ToString())
+            state = TabManager.GetActivePage()?.GetOrCreateState<DataProvider.Models.SpeedMinimumState>(DataProvider.ECalcType.SPEED_MINIMUM.ToString())
                     ?? new DataProvider.Models.SpeedMinimumState();
             // This recomputes from restored values so the result or error matches the inputs on
             // first render.

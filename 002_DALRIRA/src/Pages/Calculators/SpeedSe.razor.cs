@@ -104,7 +104,7 @@ public class SpeedSe : ComponentBase
     {
         // State is keyed by the calculator type on the active tab, so values survive leaving and
         // reopening the page. With no active page, a fresh state is used and nothing is kept.
-        state = TabManager.GetActivePage()?.GetOrCreateState<SpeedSeState>(ECalcType.SpeedSe.ToString()) ?? new SpeedSeState();
+        state = TabManager.GetActivePage()?.GetOrCreateState<SpeedSeState>(ECalcType.SPEED_SE.ToString()) ?? new SpeedSeState();
         // Runs once before the first render so restored values show their result or error straight
         // away.
         Formulate();

@@ -798,7 +798,7 @@ namespace DALRIRA.Pages.Calculators
             // State is fetched per page and keyed by the calculator type name. The
             // null-conditional falls back to a fresh state when no page is active.
             state = TabManager.GetActivePage()?
-                .GetOrCreateState<SpeedSlidingStopState>(ECalcType.SpeedSlidingStop.ToString()) ?? new SpeedSlidingStopState();
+                .GetOrCreateState<SpeedSlidingStopState>(ECalcType.SPEED_SLIDING_STOP.ToString()) ?? new SpeedSlidingStopState();
             // Computes the result once on load, so the result and error reflect the inputs held in
             // the page state.
             Formulate();

@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using DataProvider;
-using DataProvider.Misc;
 using DataProvider.Services;
 using DataProvider.Models;
 using DALRIRA.Shared;
@@ -347,7 +346,7 @@ public class VelocityAir : ComponentBase
         // State is kept per active tab and keyed by calculator type, so entries survive
         // navigation. Without an active page, a fresh state is used and is not stored anywhere.
         // Formulate runs afterwards so the error and velocity match the restored inputs.
-        state = TabManager.GetActivePage()?.GetOrCreateState<VelocityAirState>(ECalcType.VelocityAir.ToString())
+        state = TabManager.GetActivePage()?.GetOrCreateState<VelocityAirState>(ECalcType.VELOCITY_AIR.ToString())
                 ?? new VelocityAirState();
         Formulate();
     }

@@ -1,5 +1,4 @@
 using DataProvider.Services;
-using FlowState;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 
@@ -15,7 +14,7 @@ namespace DALRIRA.Pages.Calculators
         {
             // State is fetched per page under the calculator-type key, so inputs survive tab
             // switches. With no active page a fresh, unshared state is used.
-            state = TabManager.GetActivePage()?.GetOrCreateState<DataProvider.Models.VelocityCombinedState>(nameof(DataProvider.ECalcType.VelocityCombined)) ?? new();
+            state = TabManager.GetActivePage()?.GetOrCreateState<DataProvider.Models.VelocityCombinedState>(nameof(DataProvider.ECalcType.VELOCITY_COMBINED)) ?? new();
             // Runs once on load so restored inputs show their result or error straight away.
             Formulate();
         }

@@ -1,8 +1,6 @@
 using DataProvider;
 using DataProvider.Models;
 using DataProvider.Services;
-using DALRIRA.Main;
-using DALRIRA.Services;
 using DALRIRA.Shared;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -282,7 +280,7 @@ namespace DALRIRA.Pages.Calculators
             // switching tabs. When there is no active page, a fresh state is used that is not
             // stored anywhere.
             state = (TabManager.GetActivePage()?
-                         .GetOrCreateState<VelocityMaximumState>(ECalcType.VelocityMaximum.ToString())
+                         .GetOrCreateState<VelocityMaximumState>(ECalcType.VELOCITY_MAXIMUM.ToString())
                      ?? new VelocityMaximumState());
 
             // This runs on load, so restored values that would give a negative radical show the

@@ -342,7 +342,7 @@ namespace DALRIRA.Pages.Calculators
             // survive switching tabs. Without an active page a fresh state is used and nothing is
             // kept.
             state = this.TabManager.GetActivePage()
-                ?.GetOrCreateState<VelocityMinimumState>(ECalcType.velocityMinimum.ToString())
+                ?.GetOrCreateState<VelocityMinimumState>(ECalcType.VELOCITY_MINIMUM.ToString())
                 ?? new VelocityMinimumState();
             // Restored inputs may need an error message, so the result and error are rebuilt here
             // rather than trusted from the stored state.

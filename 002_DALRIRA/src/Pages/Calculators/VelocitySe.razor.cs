@@ -2,7 +2,6 @@ using DataProvider;
 using DataProvider.Models;
 using DataProvider.Services;
 using DALRIRA.Shared;
-using FlowState;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -331,7 +330,7 @@ public class VelocitySe : ComponentBase
         // State is kept per active page under the calculator type's name, so the inputs survive
         // tab switches. With no active page, a fresh state is used that is not stored anywhere.
         // The state must be set here, before the first render reads it.
-        state = TabManager.GetActivePage()?.GetOrCreateState<VelocitySeState>(ECalcType.VelocitySe.ToString()) 
+        state = TabManager.GetActivePage()?.GetOrCreateState<VelocitySeState>(ECalcType.VELOCITY_SE.ToString()) 
                 ?? new VelocitySeState();
         // Restored values may already be invalid, so the error message is rebuilt before the first
         // render.
@@ -343,11 +342,11 @@ public class VelocitySe : ComponentBase
         // With no active page, the saved variable falls back to the source title "Calculator" and
         // a null tab state. The "g" entry is a fixed string and does not come from any input.
         savedVariables.Add(
-            sourceTab:   TabManager.GetActivePage()?.Title ?? "Calculator",
-            outputLabel: "Velocity",
+            calculatorName: TabManager.GetActivePage()?.Title ?? "Calculator",
+            variableName: "Velocity",
             value:       state.Velocity,
             tabState:    TabManager.GetActivePage()?.TabState,
-            inputContribs: new Dictionary<string, string>
+            inputValues: new Dictionary<string, string>
             {
                 { "R", state.Radius.ToString("G") },
                 { "f", state.CoF.ToString("G") },
