@@ -306,13 +306,37 @@ public class Index : ComponentBase
     /// <summary>
     /// Blazor renders once when this await first yields and again when it completes, so the first
     /// paint can show no current project and no recent cases until loading finishes.
+    /// Projects are read from disk only while ProjService holds none, i.e. once at start: a later
+    /// visit would replace the stored objects that ProjService.Current still points at.
     /// </summary>
     protected override async Task OnInitializedAsync()
     {
+        if (ProjService.GetProjects().Count > 0) return;
         var loaded = await Persistence.LoadAllProjectsAsync();
         if (loaded.Count == 0) return;
 
         foreach (var item in loaded)
             ProjService.LoadProject(item.Project);
+
+        // Restore session: find the most-recently-modified project with a stored vehicle ID
+        var mostRecent = loaded
+            .Where(e => e.LastSelectedVehicleId.HasValue)
+            .OrderByDescending(e => e.FileModifiedAt)
+            .FirstOrDefault();
+
+        if (mostRecent is null) return;
+
+        var savedVehicle = mostRecent.Project.Vehicles
+            .FirstOrDefault(v => v.Id == mostRecent.LastSelectedVehicleId!.Value);
+
+        if (savedVehicle is null) return;
+
+        // Project and vehicle are set together, so the current vehicle belongs to the current project.
+        ProjService.Current = mostRecent.Project;
+        VehicleService.CurrentVehicle = savedVehicle;
+
+        // SavedVars is left as it was when the vehicle has no formulas.
+        if (savedVehicle.Formulas.Count > 0)
+            SavedVars.Load(savedVehicle.Formulas);
     }
 }

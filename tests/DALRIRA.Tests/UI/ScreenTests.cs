@@ -1,6 +1,7 @@
 using Bunit;
 using DALRIRA.Features.ReleaseNotes;
 using DALRIRA.Pages;
+using DataProvider;
 using DataProvider.Models;
 using DataProvider.Services;
 using Microsoft.AspNetCore.Components;
@@ -33,6 +34,40 @@ public class ScreenTests
         var home = ctx.Render<DALRIRA.Pages.Index>();
 
         home.WaitForAssertion(() => Assert.Contains(home.FindAll(".dash-recent-name"), n => n.TextContent == project.Name));
+    }
+
+    [Fact]
+    public void Home_restores_the_last_project_and_vehicle_at_start()
+    {
+        var store = new ProjectPersistenceService();
+        var saved = new SavedVariable { CalculatorName = "Speed Sliding To Stop", VariableName = "S", Value = 45.82m };
+        var (older, _) = SaveWithLastVehicle(store, new VehicleState { Year = "2001" });
+        var (newer, vehicle) = SaveWithLastVehicle(store, new VehicleState { Year = "2019", Formulas = { FormulaIdMap.ToVehicleFormula(saved) } });
+        var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "NORBEREL", "Projects");
+        File.SetLastWriteTime(Path.Combine(folder, $"{newer.ProjectId}.json"), DateTime.Now.AddDays(1));
+
+        using var ctx = new AppTestContext();
+        var home = ctx.Render<DALRIRA.Pages.Index>();
+
+        home.WaitForAssertion(() => Assert.Equal(newer.ProjectId, ctx.Get<ProjectsService>().Current?.ProjectId));
+        Assert.Equal(vehicle.Id, ctx.Get<VehicleService>().CurrentVehicle?.Id);
+        Assert.Equal(45.82m, Assert.Single(ctx.Get<SavedVariablesService>().GetVariables()).Value);
+        Assert.Contains(older.ProjectId, ctx.Get<ProjectsService>().GetProjects().Keys);
+    }
+
+    [Fact]
+    public void A_later_Home_visit_leaves_the_current_project_in_storage()
+    {
+        using var ctx = new AppTestContext();
+        var project = OpenProject(ctx);
+        var projects = ctx.Get<ProjectsService>();
+        ctx.Render<DALRIRA.Pages.Index>();
+        projects.AddVehicle(new VehicleState { Year = "2020" });
+
+        // A reload from disk would put a copy in storage a moment after the visit, and the next
+        // edit of Current would be written without the vehicle.
+        Assert.False(SpinWait.SpinUntil(() => projects.GetProjects()[project.ProjectId] != project, 1000));
+        Assert.Single(project.Vehicles);
     }
 
     [Fact]
@@ -128,6 +163,16 @@ public class ScreenTests
         // Its first write is done before a test starts another, so the two never cross.
         Assert.True(SpinWait.SpinUntil(() => Saved(ctx, project.ProjectId) != null, 5000));
         return project;
+    }
+
+    /// <summary>A project with the vehicle as its last selected one, waited for on disk.</summary>
+    private static (ProjectState, VehicleState) SaveWithLastVehicle(ProjectPersistenceService store, VehicleState vehicle)
+    {
+        var project = new ProjectState { Name = Unique("Restore"), Vehicles = [vehicle] };
+        store.SetLastSelectedVehicle(project.ProjectId, vehicle.Id);
+        store.SaveImmediate(project);
+        Assert.True(SpinWait.SpinUntil(() => store.LoadAllProjectsAsync().Result.Any(l => l.Project.ProjectId == project.ProjectId), 5000));
+        return (project, vehicle);
     }
 
     internal static AngleSharp.Dom.IElement Button<T>(IRenderedComponent<T> cut, string css, string text) where T : IComponent =>
