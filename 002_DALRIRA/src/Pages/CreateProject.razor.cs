@@ -239,11 +239,13 @@ public class CreateProject : ComponentBase
     {
         // Clamped at the last step. For example, from step 4 it stays at 4.
         _currentStep = Math.Min(_currentStep + 1, _stepTitles.Length - 1);
+        OnFieldChanged();
     }
 
     private void PreviousStep()
     {
         _currentStep = Math.Max(_currentStep - 1, 0);
+        OnFieldChanged();
     }
 
     private void Cancel()
@@ -288,6 +290,9 @@ public class CreateProject : ComponentBase
         // Fires on every keystroke and field change — persist immediately so
         // navigating away to the calculator and back never loses wizard input.
         ProjService.UnsavedProject = _project;
+        ProjService.UnsavedStagedVehicles = _stagedVehicles;
+        ProjService.UnsavedStagedPeople = _stagedPeople;
+        ProjService.UnsavedWizardStep = _currentStep;
     }
 
     private void HandleDeleteCustomTemplate(string id)

@@ -119,6 +119,26 @@ public class ScreenTests
     }
 
     [Fact]
+    public void Wizard_keeps_its_step_and_staged_vehicle_when_left_and_reopened()
+    {
+        using var ctx = new AppTestContext();
+        var wizard = ctx.Render<CreateProject>();
+        wizard.Find(".tps-card").Click();
+        wizard.Find("input[placeholder^='e.g., Smith']").Input(Unique("Draft"));
+        Button(wizard, "button", "Next").Click();
+        wizard.Find("input[placeholder='e.g., 2018']").Input("1998");
+        Button(wizard, "button", "Save Vehicle").Click();
+        Button(wizard, "button", "Skip Step").Click();
+        wizard.Dispose();
+
+        var again = ctx.Render<CreateProject>();
+
+        Assert.Equal("Add People", again.Find(".wsb-label-on").TextContent.Trim());
+        Button(again, "button", "← Back").Click();
+        Assert.Contains("1998", again.Markup);
+    }
+
+    [Fact]
     public void Create_vehicle_by_year_make_and_model_takes_the_specs_from_the_csv()
     {
         using var ctx = new AppTestContext();
