@@ -540,10 +540,10 @@ namespace DALRIRA.Pages
                 "NORBEREL", "Projects", $"{proj.ProjectId}.json");
 
             string? reportExe;
-            // regKey is null when the key does not exist. The "as string" cast yields null when
-            // the value is missing or is not a string. Both cases fall through to the not-found
-            // message below.
-            using (var regKey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\NORBERELReport"))
+            // regKey is null when the key, or off Windows the registry, does not exist. The "as
+            // string" cast yields null when the value is missing or is not a string. All these
+            // cases fall through to the not-found message below.
+            using (var regKey = Registry.CurrentUser?.OpenSubKey(@"SOFTWARE\NORBERELReport"))
                 reportExe = regKey?.GetValue("ExecutablePath") as string;
 
             // The flag only turns on the message in the header. It stays set, even after a later

@@ -90,6 +90,18 @@ public class ScreenTests
     }
 
     [Fact]
+    public void Open_in_Reports_says_the_report_program_is_not_found()
+    {
+        using var ctx = new AppTestContext();
+        OpenProject(ctx);
+        var page = ctx.Render<Projects>();
+
+        Button(page, "button", "Open in Reports").Click();
+
+        Assert.StartsWith("NORBEREL Report not found.", page.Find(".proj-report-not-found").TextContent);
+    }
+
+    [Fact]
     public void Wizard_creates_and_saves_a_project_with_a_vehicle_from_a_template()
     {
         using var ctx = new AppTestContext();
