@@ -73,7 +73,7 @@ namespace DataProvider
             ["Constant Velocity"]            = new("Constant Velocity", "V", "[d]/[t]", "Constant / Uniform Motion"),
             ["Constant Time"]                = new("Constant Time", "t", "[d]/[V]", "Constant / Uniform Motion"),
             ["Constant Distance"]            = new("Constant Distance", "d", "[V]*[t]", "Constant / Uniform Motion"),
-            ["Distance"]                     = new("Distance from Speed & CoF", "d", "[S]^2/(30*[f])", "Kinetic Energy Equivalent Speed Loss/Gain"),
+            ["Distance to Stop"]             = new("Distance from Speed & CoF", "d", "[S]^2/(30*[f])", "Kinetic Energy Equivalent Speed Loss/Gain"),
             // Time
             ["Time from Acceleration / Deceleration Rate"] = new("Time from a", "t", "[V]/[a]", "Time-Distance"),
             ["Time from Distance and Friction"]            = new("Time from d,f", "t", "0.249*sqrt([d]/[f])", "Time-Distance"),

@@ -6,7 +6,7 @@ public class DeltaS2VCalc
     {
         // Divides by 88/60, so a velocity input yields a speed; a zero w2 throws.
         return MathUtil.Truncate2(
-            w1 * cyneNia1 / (w2 * 1.4666666666666666666666666667m)
+            w1 * cyneNia1 * 60m / (w2 * 88m)
         );
     }
 }

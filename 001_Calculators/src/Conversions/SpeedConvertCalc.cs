@@ -5,9 +5,9 @@ public class SpeedConvertCalc
     // 1 mph = 88/60 fps
     public decimal Calculate(decimal velocity)
     {
-        // Converts ft/s to mph by dividing by the 28-digit decimal form of 88/60.
+        // Converts ft/s to mph by dividing by 88/60 exactly, so 88 ft/s is 60 mph.
         return MathUtil.Truncate2(
-            velocity / 1.4666666666666666666666666667m
+            velocity * 60m / 88m
         );
     }
 }

@@ -46,6 +46,7 @@ namespace DALRIRA.Shared
                 position++;
 
                 builder.OpenElement(2, "div");
+                builder.SetKey(tabPage);
                 builder.AddAttribute(3, "class", "tab " + (isActive ? "active" : "") + " " + (tabPage.IsChild ? "child" : ""));
                 builder.AddAttribute(4, "style", "z-index: " + index.ToString());
 

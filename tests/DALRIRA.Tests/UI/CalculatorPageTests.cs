@@ -60,7 +60,7 @@ public class CalculatorPageTests
         // d = V × t = 44 × 2.5
         { typeof(DistanceConst), "Constant Distance", new[] { 44m, 2.5m }, 110m },
         // d = S² / (30 f) = 2025 / 22.5
-        { typeof(Distance), "Distance", new[] { 45m, 0.75m }, 90m },
+        { typeof(Distance), "Distance to Stop", new[] { 45m, 0.75m }, 90m },
         // p = W × S / 21.97 = 90000 / 21.97 = 4096.495…, truncated
         { typeof(GeneralMomentumS), "General Momentum (Speed)", new[] { 3000m, 30m }, 4096.49m },
         // p = W × V / 32.2 = 132000 / 32.2 = 4099.378…, truncated
@@ -159,8 +159,8 @@ public class CalculatorPageTests
         { typeof(SpeedAngle), "Speed from Angle", new[] { 60m, 0.5m, 60m }, 32.15m },
         // s = √(s₀² + 30 × d × f) = √(1600 + 900)
         { typeof(SpeedCombined), "Speed Combined", new[] { 40m, 60m, 0.5m }, 50m },
-        // s = V / (22/15) = 100 × 15 / 22 = 68.181…
-        { typeof(SpeedConvert), "FPS to MPH", new[] { 100m }, 68.18m },
+        // s = V × 60 / 88 = 88 × 60 / 88
+        { typeof(SpeedConvert), "FPS to MPH", new[] { 88m }, 60m },
         // s = 3.86 × √(r × f) = 3.86 × √100
         { typeof(SpeedCs), "Speed Critical Speed", new[] { 400m, 0.25m }, 38.6m },
         // s = 2.73 × d / (cos θ × √(h + d × tan θ)) = 109.2 / (cos 45° × √50) = 109.2 / 5
@@ -258,7 +258,7 @@ public class CalculatorPageTests
         { typeof(TimeV), "Time from Change in Velocity", new[] { 60m, 20m, 0m }, "Cannot divide by a zero Acceleration / Deceleration Rate" },
         { typeof(TimeConst), "Constant Time", new[] { 100m, 0m }, "Cannot divide by a zero Velocity" },
         { typeof(VelocityConst), "Constant Velocity", new[] { 150m, 0m }, "Cannot divide by a zero Time" },
-        { typeof(Distance), "Distance", new[] { 45m, 0m }, "Cannot divide by a zero Coefficient of Friction" },
+        { typeof(Distance), "Distance to Stop", new[] { 45m, 0m }, "Cannot divide by a zero Coefficient of Friction" },
         { typeof(CyneNia2V), "CyneNia Vehicle 2 (from Velocity)", new[] { 3000m, 0m, 29.32m }, "Cannot divide by a zero Weight 2" },
         { typeof(DeltaS2S), "Delta-S Vehicle 2 (from Speed)", new[] { 3000m, 0m, 20m }, "Cannot divide by a zero Weight 2" },
         { typeof(CoMLateralLeft), "CoM Lateral Left", new[] { 1450m, 5m, 0m }, "Cannot divide by a zero Weight" },

@@ -50,21 +50,21 @@ public class CalculatorScreenTests
         OpenProject(ctx, vehicle);
         ctx.Get<VehicleService>().CurrentVehicle = vehicle;
         var page = ctx.Render<CalculatorsPage>();
-        Open(page, "Speed with KE and Weight");
-        page.FindAll("input[inputmode=decimal]")[1].Input("4000");
-        page.FindAll("input[inputmode=decimal]")[0].Input("50000");
+        Open(page, "Distance to Stop", "[aria-controls=navsubmenu-distance]");
+        page.FindAll("input[inputmode=decimal]")[1].Input("0.75");
+        page.FindAll("input[inputmode=decimal]")[0].Input("45");
         Button(page, "button", "Save Variable").Click();
 
-        // S = √(30 KE / W) = √375, cut to 19.36
-        Assert.Equal("Speed with KE and Weight", page.Find(".saved-group-header").TextContent);
-        Assert.Equal("19.36", page.Find(".sv-value").TextContent);
+        // d = S² / (30 f) = 2025 / 22.5
+        Assert.Equal("Distance to Stop", page.Find(".saved-group-header").TextContent);
+        Assert.Equal("90", page.Find(".sv-value").TextContent);
         page.Find("a.tab-close-btn").Click();
         page.Find(".sv-open").Click();
-        Assert.Equal("Speed with KE and Weight", page.Find(".tab.active .tab-link").TextContent);
-        Assert.Equal(new[] { "50000", "4000" }, page.FindAll("input[inputmode=decimal]").Select(i => i.GetAttribute("value")));
+        Assert.Equal("Distance to Stop", page.Find(".tab.active .tab-link").TextContent);
+        Assert.Equal(new[] { "45", "0.75" }, page.FindAll("input[inputmode=decimal]").Select(i => i.GetAttribute("value")));
 
         page.Find(".sv-remove").Click();
-        Assert.Equal("Remove Speed?", page.Find(".tps-delete-msg").TextContent);
+        Assert.Equal("Remove Distance?", page.Find(".tps-delete-msg").TextContent);
         page.Find(".tps-confirm-yes").Click();
         Assert.Empty(page.FindAll(".variable-item"));
         Assert.Empty(ctx.Get<SavedVariablesService>().GetVariables());
@@ -75,12 +75,7 @@ public class CalculatorScreenTests
     {
         using var ctx = new AppTestContext();
         var page = ctx.Render<FormulaSuggestion>();
-        foreach (var (key, value) in new[] { ("DISTANCE", "100"), ("COF", "0.7") })
-        {
-            page.Find(".fs-add-btn").Click();
-            page.FindAll("select.fs-variable-select").Last().Change(key);
-            page.FindAll(".fs-value-input").Last().Input(value);
-        }
+        Enter(page, ("DISTANCE", "100"), ("COF", "0.7"));
 
         Calculate(page, "Speed from Sliding Stop");
         Calculate(page, "Convert Speed to Velocity (mph - ft/s)");
@@ -95,10 +90,43 @@ public class CalculatorScreenTests
         Assert.Equal(2, tree.QuerySelectorAll(".prov-list .prov-list .prov-item").Length);
     }
 
-    private static void Open<T>(IRenderedComponent<T> page, string title) where T : Microsoft.AspNetCore.Components.IComponent
+    [Fact]
+    public void Provenance_names_no_formula_for_an_input_a_later_value_overwrote()
     {
-        var section = page.Find("a.nav-link.parent:not(.nav-fav-parent)");
-        if (section.GetAttribute("aria-expanded") == "false") section.Click();
+        using var ctx = new AppTestContext();
+        var vehicle = new VehicleState();
+        OpenProject(ctx, vehicle);
+        ctx.Get<VehicleService>().CurrentVehicle = vehicle;
+        ctx.Get<SavedVariablesService>().Add("Speed Sliding To Stop", "Speed", 35m);
+        var page = ctx.Render<FormulaSuggestion>();
+        Enter(page, ("DISTANCE", "100"), ("COF", "0.7"));
+
+        // The saved speed, added after the calculated 45.82, overwrites SPEED with 35.
+        Calculate(page, "Speed from Sliding Stop");
+        page.Find(".saved-variables-panel .sv-open").Click();
+        Calculate(page, "Convert Speed to Velocity (mph - ft/s)");
+
+        page.FindAll(".fs-result-card")[2].QuerySelector(".fs-derivation-toggle")!.Click();
+        var tree = page.FindAll(".fs-result-card")[2].QuerySelector(".prov-tree")!;
+        Assert.Contains("= 35", tree.TextContent);
+        Assert.Empty(tree.QuerySelectorAll(".prov-source"));
+    }
+
+    private static void Enter(IRenderedComponent<FormulaSuggestion> page, params (string Key, string Value)[] variables)
+    {
+        foreach (var (key, value) in variables)
+        {
+            page.Find(".fs-add-btn").Click();
+            page.FindAll("select.fs-variable-select").Last().Change(key);
+            page.FindAll(".fs-value-input").Last().Input(value);
+        }
+    }
+
+    /// <summary>Opens the link from its menu section, the first one unless another is named.</summary>
+    private static void Open<T>(IRenderedComponent<T> page, string title, string section = "") where T : Microsoft.AspNetCore.Components.IComponent
+    {
+        var parent = page.Find("a.nav-link.parent:not(.nav-fav-parent)" + section);
+        if (parent.GetAttribute("aria-expanded") == "false") parent.Click();
         page.FindAll("a.nav-link").First(a => a.TextContent.Trim() == title).Click();
     }
 

@@ -144,7 +144,7 @@ public static class CalculatorVariableBindings
                 ["t"] = new("TIME", "Time"),
                 ["d"] = new("DISTANCE", "Distance"),
             },
-            ["Distance"] = new Dictionary<string, VariableBinding>
+            ["Distance to Stop"] = new Dictionary<string, VariableBinding>
             {
                 ["S"] = new("SPEED", "Speed"),
                 ["f"] = new("COF", "CoF"),

@@ -237,7 +237,7 @@ namespace DALRIRA.Features.FormulaSuggestion
                 Name = "Distance from Speed & CoF",
                 RequiredVariableKeys = ["SPEED", "COF"],
                 OutputVariableKey = "DISTANCE",
-                CalculatorTitle = "Distance",
+                CalculatorTitle = "Distance to Stop",
                 Calculate = d => _distFromSpeed.Calculate(V(d,"SPEED"), V(d,"COF")),
                 GetPemdasSteps = d => {
                     // Only the numerator and denominator are computed here. The division happens
