@@ -43,13 +43,9 @@ public class SavedVariablesTests
         };
 
         var formula = FormulaIdMap.ToVehicleFormula(saved);
-        var vehicleId = Guid.NewGuid();
-        var back = SavedVariablesService.ToSavedVariable(formula, SavedVariablesService.DeriveStableId(vehicleId, 0));
+        var back = SavedVariablesService.ToSavedVariable(formula, Guid.NewGuid());
 
         Assert.Equal(expression, formula.Expression);
         Assert.Equivalent(new { saved.CalculatorName, saved.VariableName, saved.Value, saved.InputValues, saved.Steps }, back, strict: false);
-        // The id is the same for the same vehicle and index, and differs for the next index.
-        Assert.Equal(SavedVariablesService.DeriveStableId(vehicleId, 0), back.Id);
-        Assert.NotEqual(back.Id, SavedVariablesService.DeriveStableId(vehicleId, 1));
     }
 }

@@ -11,7 +11,7 @@ namespace DALRIRA.Tests.UI;
 /// Every calculator page opened in a tab as NavMenu opens it, its inputs typed into its
 /// DecimalInput fields (given in field order, typed from the last field to the first, so a divisor
 /// is in place before what it divides), its result checked against a value worked out by hand from the
-/// formula, then saved through its Save Variable button.
+/// formula, then saved through its Save Variable button or its own save button.
 /// </summary>
 public class CalculatorPageTests
 {
@@ -227,17 +227,26 @@ public class CalculatorPageTests
         { typeof(WorkCoF), "Work (Sliding Work Energy)", new[] { 0.7m, 4000m, 50m }, 140000m },
     };
 
-    [Theory, MemberData(nameof(Pages))]
-    public void Page_computes_and_saves_its_result(Type page, string title, decimal[] inputs, decimal expected)
+    /// <summary>Pages whose result has its own save button in place of Save Variable.</summary>
+    public static TheoryData<Type, string, decimal[], decimal, string> OwnSaveButtons => new()
+    {
+        // V1 = (W1 × V3 + W2 × V4 − W2 × V2) / W1 = (90000 + 70000 − 40000) / 3000
+        { typeof(InlineMomentum), "Inline Momentum", new[] { 3000m, 2000m, 20m, 30m, 35m }, 40m, "Save V1" },
+        // S2 = (w1·sf1·sin 30° + w2·sf2·sin 60°) / (w2 × sin 90°) = 79641.02 / 2000 = 39.82;
+        // S1 = (w1·sf1·cos 30° + w2·sf2·cos 60° − w2·S2·cos 90°) / w1 = 97942.29 / 3000 = 32.647…
+        { typeof(ThreeSixtyMomentumCombined), "360° Momentum", new[] { 3000m, 30m, 30m, 2000m, 20m, 60m, 90m }, 32.64m, "Save S1" },
+    };
+
+    [Theory, MemberData(nameof(Pages)), MemberData(nameof(OwnSaveButtons))]
+    public void Page_computes_and_saves_its_result(Type page, string title, decimal[] inputs, decimal expected, string save = "Save Variable")
     {
         using var ctx = new AppTestContext();
         var cut = OpenInTab(ctx, page, title);
 
-        for (var i = inputs.Length - 1; i >= 0; i--)
-            cut.FindAll("input[inputmode=decimal]")[i].Input(inputs[i].ToString(CultureInfo.InvariantCulture));
+        TypeInputs(cut, inputs);
 
         Assert.Contains(expected.ToString(CultureInfo.InvariantCulture), Text(cut));
-        cut.FindAll("button").First(b => b.TextContent.Contains("Save Variable")).Click();
+        cut.FindAll("button").First(b => b.TextContent.Contains(save)).Click();
         var saved = Assert.Single(ctx.Get<SavedVariablesService>().GetVariables());
         Assert.Equal(expected, saved.Value);
         Assert.Equal(title, saved.CalculatorName);
@@ -312,8 +321,7 @@ public class CalculatorPageTests
         using var ctx = new AppTestContext();
         var cut = OpenInTab(ctx, page, title);
 
-        for (var i = inputs.Length - 1; i >= 0; i--)
-            cut.FindAll("input[inputmode=decimal]")[i].Input(inputs[i].ToString(CultureInfo.InvariantCulture));
+        TypeInputs(cut, inputs);
 
         Assert.Contains(message, cut.Find(".calc-error-banner").TextContent);
         Assert.DoesNotContain(cut.FindAll("button"), b => b.TextContent.Contains("Save Variable"));
@@ -325,6 +333,13 @@ public class CalculatorPageTests
         RenderFragment content = b => { b.OpenComponent(0, page); b.CloseComponent(); };
         ctx.Get<TabService>().CreateTab(title, content);
         return ctx.Render(content);
+    }
+
+    /// <summary>Types the inputs from the last field to the first.</summary>
+    internal static void TypeInputs(IRenderedComponent<ContainerFragment> cut, params decimal[] inputs)
+    {
+        for (var i = inputs.Length - 1; i >= 0; i--)
+            cut.FindAll("input[inputmode=decimal]")[i].Input(inputs[i].ToString(CultureInfo.InvariantCulture));
     }
 
     internal static string Text(IRenderedComponent<ContainerFragment> cut) =>

@@ -1,4 +1,3 @@
-using System.Globalization;
 using Bunit;
 using DALRIRA.Pages.Calculators;
 using DataProvider.Services;
@@ -8,36 +7,11 @@ using static DALRIRA.Tests.UI.CalculatorPageTests;
 namespace DALRIRA.Tests.UI;
 
 /// <summary>
-/// The calculator pages the row test cannot drive (their own save buttons, inputs that compute on
-/// key-up), the error paths reached through a select or an added surface, and the friction child tab.
+/// The calculator pages the row test cannot drive (inputs that compute on key-up), the error paths
+/// reached through a select or an added surface, and the friction child tab.
 /// </summary>
 public class ExistingPageTests
 {
-    public static TheoryData<Type, string, decimal[], string, decimal> OwnSaveButtons => new()
-    {
-        // V1 = (W1 × V3 + W2 × V4 − W2 × V2) / W1 = (90000 + 70000 − 40000) / 3000
-        { typeof(InlineMomentum), "Inline Momentum", new[] { 3000m, 2000m, 20m, 30m, 35m }, "Save V1", 40m },
-        // S2 = (w1·sf1·sin 30° + w2·sf2·sin 60°) / (w2 × sin 90°) = 79641.02 / 2000 = 39.82;
-        // S1 = (w1·sf1·cos 30° + w2·sf2·cos 60° − w2·S2·cos 90°) / w1 = 97942.29 / 3000 = 32.647…
-        { typeof(ThreeSixtyMomentumCombined), "360° Momentum", new[] { 3000m, 30m, 30m, 2000m, 20m, 60m, 90m }, "Save S1", 32.64m },
-    };
-
-    [Theory, MemberData(nameof(OwnSaveButtons))]
-    public void Page_computes_and_saves_through_its_own_button(Type page, string title, decimal[] inputs, string save, decimal expected)
-    {
-        using var ctx = new AppTestContext();
-        var cut = OpenInTab(ctx, page, title);
-
-        for (var i = inputs.Length - 1; i >= 0; i--)
-            cut.FindAll("input[inputmode=decimal]")[i].Input(inputs[i].ToString(CultureInfo.InvariantCulture));
-
-        Assert.Contains(expected.ToString(CultureInfo.InvariantCulture), Text(cut));
-        cut.FindAll("button").First(b => b.TextContent == save).Click();
-        var saved = Assert.Single(ctx.Get<SavedVariablesService>().GetVariables());
-        Assert.Equal(expected, saved.Value);
-        Assert.Equal(title, saved.CalculatorName);
-    }
-
     [Fact]
     public void Skid_testing_computes_on_key_up_and_saves()
     {
@@ -76,9 +50,7 @@ public class ExistingPageTests
     {
         using var ctx = new AppTestContext();
         var cut = OpenInTab(ctx, typeof(SpeedCombined), "Speed Combined");
-        var inputs = new[] { "10", "1", "0.5" };
-        for (var i = inputs.Length - 1; i >= 0; i--)
-            cut.FindAll("input[inputmode=decimal]")[i].Input(inputs[i]);
+        TypeInputs(cut, 10m, 1m, 0.5m);
 
         cut.FindAll("button").First(b => b.TextContent.Contains("Add Another Surface")).Click();
         cut.FindAll("input[inputmode=decimal]")[4].Input("-1");

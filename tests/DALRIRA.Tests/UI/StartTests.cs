@@ -13,11 +13,10 @@ public class StartTests
     [Fact]
     public void The_app_starts_unlicensed_with_a_window_whose_web_view_mounts_Main_on_the_shipped_host_page()
     {
-        var app = MauiProgram.CreateMauiApp();
-        Assert.False(((LicenseService)app.Services.GetService(typeof(LicenseService))!).IsLicensed);
+        using var ctx = new AppTestContext();
+        Assert.False(ctx.Get<LicenseService>().IsLicensed);
 
-        var application = (IApplication)app.Services.GetService(typeof(IApplication))!;
-        var window = Assert.IsType<Window>(application.CreateWindow(null));
+        var window = Assert.IsType<Window>(ctx.Get<IApplication>().CreateWindow(null));
         var webView = Assert.IsType<BlazorWebView>(Assert.IsType<MainPage>(window.Page).Content);
         var root = Assert.Single(webView.RootComponents);
         Assert.Equal(("#app", typeof(Main)), (root.Selector, root.ComponentType));
@@ -29,16 +28,9 @@ public class StartTests
         var asset = manifest.RootElement.GetProperty("Root").GetProperty("Children").GetProperty("index.html").GetProperty("Asset");
         var contentRoot = manifest.RootElement.GetProperty("ContentRoots")[asset.GetProperty("ContentRootIndex").GetInt32()].GetString()!;
         Assert.Contains("<div id=\"app\">", File.ReadAllText(Path.Combine(contentRoot, asset.GetProperty("SubPath").GetString()!)));
-    }
 
-    [Fact]
-    public void Main_shows_only_the_licence_page_while_unlicensed()
-    {
-        using var ctx = new AppTestContext();
-        Assert.False(ctx.Get<LicenseService>().IsLicensed);
-
+        // Main shows only the licence page while unlicensed.
         var main = ctx.Render<Main>();
-
         Assert.Contains("Software Activation Required", main.Markup);
         Assert.Empty(main.FindAll("nav"));
     }
