@@ -4,7 +4,8 @@ using DataProvider.Services;
 namespace DALRIRA.Tests.DataProvider;
 
 /// <summary>
-/// The fixed data the project wizard offers: built-in templates and the shipped vehicle specs.
+/// The fixed data the project wizard offers: built-in templates and the vehicle specs read from the
+/// sample CSV shipped in the database's format.
 /// </summary>
 public class LookupTests
 {
