@@ -359,12 +359,12 @@ namespace DALRIRA.Shared
 
             RenderFragment content = builder =>
             {
-                // The calculator gets no parameters. Its saved state goes to the tab through
-                // item.TabState instead.
+                // The calculator gets no parameters. A copy of its saved state goes to the tab
+                // instead, so the new tab and the saved item never edit the same objects.
                 builder.OpenComponent(0, calcType);
                 builder.CloseComponent();
             };
-            TabService.CreateTab(item.CalculatorName ?? "Calculator", content, item.TabState);
+            TabService.CreateTab(item.CalculatorName ?? "Calculator", content, SavedVariablesService.CopyTabState(item.TabState));
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Text.Json;
 using DataProvider.Models;
 
 namespace DataProvider.Services;
@@ -21,7 +22,7 @@ public class SavedVariablesService
             CalculatorName = calculatorName,
             VariableName = variableName,
             Value = value,
-            TabState = tabState != null ? new Dictionary<string, object>(tabState) : null,
+            TabState = CopyTabState(tabState),
             InputValues = inputValues,
             Steps = steps
         };
@@ -64,7 +65,7 @@ public class SavedVariablesService
 
     /// <summary>
     /// A saved variable built from a formula stored on a vehicle, under the given id. The tab
-    /// state is not restored.
+    /// state is restored into the type each value was stored with; an empty one gives null.
     /// </summary>
     public static SavedVariable ToSavedVariable(VehicleFormula f, Guid id)
     {
@@ -74,10 +75,22 @@ public class SavedVariablesService
             CalculatorName = f.FormulaName,
             VariableName = f.VariableName,
             Value = decimal.TryParse(f.Result, out var d) ? d : 0m,
-            TabState = null,
+            TabState = f.TabState.Count > 0
+                ? f.TabState.ToDictionary(kvp => kvp.Key, kvp => JsonSerializer.Deserialize(kvp.Value.Json, Type.GetType(kvp.Value.TypeName)!)!)
+                : null,
             InputValues = f.VariableValues.Count > 0 ? f.VariableValues : null,
             Steps = f.Steps.Count > 0 ? f.Steps : null
         };
+    }
+
+    /// <summary>
+    /// A copy of a tab's state that shares no object with the tab: each value goes through JSON
+    /// under its runtime type, as FormulaIdMap stores it. Null stays null.
+    /// </summary>
+    public static Dictionary<string, object>? CopyTabState(Dictionary<string, object>? tabState)
+    {
+        return tabState?.ToDictionary(kvp => kvp.Key, kvp =>
+            JsonSerializer.Deserialize(JsonSerializer.Serialize(kvp.Value, kvp.Value.GetType()), kvp.Value.GetType())!);
     }
 
     /// <summary>

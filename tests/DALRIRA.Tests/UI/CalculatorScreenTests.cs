@@ -58,9 +58,14 @@ public class CalculatorScreenTests
         // d = S² / (30 f) = 2025 / 22.5
         Assert.Equal("Distance to Stop", page.Find(".saved-group-header").TextContent);
         Assert.Equal("90", page.Find(".sv-value").TextContent);
-        page.Find("a.tab-close-btn").Click();
+        // The tab edited after saving: the saved item keeps the inputs it was saved with.
+        page.FindAll("input[inputmode=decimal]")[0].Input("60");
         page.Find(".sv-open").Click();
         Assert.Equal("Distance to Stop", page.Find(".tab.active .tab-link").TextContent);
+        Assert.Equal(new[] { "45", "0.75" }, page.FindAll("input[inputmode=decimal]").Select(i => i.GetAttribute("value")));
+        // Rebuilt from the vehicle's stored formulas, as a vehicle switch or the start does.
+        ctx.Get<SavedVariablesService>().Load(vehicle.Formulas);
+        page.Find(".sv-open").Click();
         Assert.Equal(new[] { "45", "0.75" }, page.FindAll("input[inputmode=decimal]").Select(i => i.GetAttribute("value")));
 
         page.Find(".sv-remove").Click();
