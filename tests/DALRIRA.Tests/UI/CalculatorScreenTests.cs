@@ -63,6 +63,10 @@ public class CalculatorScreenTests
         page.Find(".sv-open").Click();
         Assert.Equal("Distance to Stop", page.Find(".tab.active .tab-link").TextContent);
         Assert.Equal(new[] { "45", "0.75" }, page.FindAll("input[inputmode=decimal]").Select(i => i.GetAttribute("value")));
+        // The reopened tab edited: it holds its own copy, so the saved item still opens with 45.
+        page.FindAll("input[inputmode=decimal]")[0].Input("50");
+        page.Find(".sv-open").Click();
+        Assert.Equal(new[] { "45", "0.75" }, page.FindAll("input[inputmode=decimal]").Select(i => i.GetAttribute("value")));
         // Rebuilt from the vehicle's stored formulas, as a vehicle switch or the start does.
         ctx.Get<SavedVariablesService>().Load(vehicle.Formulas);
         page.Find(".sv-open").Click();
