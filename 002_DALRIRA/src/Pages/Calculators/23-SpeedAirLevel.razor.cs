@@ -240,8 +240,8 @@ public class SpeedAirLevel : ComponentBase
     {
         if (state.Drop < 0) { errorMessage = "Cannot take the square root of a negative number. Please check your inputs."; return; }
         // A zero drop would make the divisor √h zero, so the calculation is skipped and Speed
-        // keeps whatever value it last held.
-        if (state.Drop == 0) { errorMessage = null; return; }
+        // is reset to zero, as in a fresh state.
+        if (state.Drop == 0) { errorMessage = null; state.Speed = 0; return; }
         errorMessage = null;
         // For example, d = 100 and h = 4 give √h = 2 and 2.73 × 100 = 273, so s = 136.5.
         state.Speed = calc.Calculate(state.Distance, state.Drop);
