@@ -221,7 +221,7 @@ namespace DALRIRA.Pages.Calculators
             builder.AddAttribute(11, "value", BindConverter.FormatValue(values[idx]));
             // Writes into the list that was passed in, which is the field list itself, so the edit
             // lands in _speeds or _distances.
-            builder.AddAttribute(12, "oninput", EventCallback.Factory.CreateBinder(this, (decimal value) => values[idx] = value, values[idx]));
+            builder.AddAttribute(12, "oninput", EventCallback.Factory.CreateBinder(this, (decimal value) => { values[idx] = value; Calculate(); }, values[idx]));
             // Tells the renderer that the oninput handler updates value, so the DOM value and the
             // bound value stay in step.
             builder.SetUpdatesAttributeName("value");
