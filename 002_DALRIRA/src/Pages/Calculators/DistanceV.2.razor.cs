@@ -193,13 +193,12 @@ public class DistanceV : ComponentBase
     }
 
     /// <summary>
-    /// With f at zero the calculation is skipped, so no division by zero happens and the last
-    /// Distance is kept. The page then shows "?" while the saved value still holds that earlier
-    /// distance.
+    /// With f at zero the calculation is skipped, so no division by zero happens and Distance is
+    /// reset to 0. The page then shows "?".
     /// </summary>
     private void Formulate()
     {
-        if (state.CoF == 0) return; 
+        if (state.CoF == 0) { state.Distance = 0; return; }
         state.Distance = calc.Calculate(state.Velocity, state.CoF);
     }
 
@@ -234,8 +233,8 @@ public class DistanceV : ComponentBase
     }
 
     /// <summary>
-    /// These steps always print the numbers, so with f = 0 they show a zero denominator and the
-    /// last computed Distance.
+    /// These steps always print the numbers, so with f = 0 they show a zero denominator and a
+    /// zero Distance.
     /// </summary>
     List<FormulaStep> BuildSteps()
     {
