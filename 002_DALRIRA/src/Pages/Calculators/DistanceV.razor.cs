@@ -254,7 +254,8 @@ public class DistanceV : ComponentBase
     {
         // Saves whatever Distance currently holds, titled with the active page's title or
         // "Calculator". Inputs are written in "G" format, and the fixed 64.4 is recorded under
-        // "g", so the entry lists every number in the formula.
+        // "g", so the entry lists every number in the formula. With f at zero there is no result.
+        if (state.CoF == 0) return;
         savedVariables.Add(
             TabManager.GetActivePage()?.Title ?? "Calculator",
             "Distance",
