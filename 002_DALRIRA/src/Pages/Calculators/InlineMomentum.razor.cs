@@ -315,6 +315,8 @@ namespace DALRIRA.Pages.Calculators
 		/// Saves V1 as it stands with the current inputs and the step list.
 		/// </summary>
 		private void SaveResult() { 
+			// With W1 at zero V1 is stale, so nothing is saved.
+			if (state.W1 == 0) return;
 			// Inputs are saved as "G"-formatted strings in the current culture, keyed by symbol.
 			// V1 itself goes in as a decimal.
 			var vars = new Dictionary<string, string>() { { "W1", state.W1.ToString("G") }, { "W2", state.W2.ToString("G") }, { "V2", state.V2.ToString("G") }, { "V3", state.V3.ToString("G") }, { "V4", state.V4.ToString("G") } };
