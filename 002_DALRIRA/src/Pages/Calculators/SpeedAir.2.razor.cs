@@ -462,9 +462,13 @@ public class SpeedAir : ComponentBase
     void Formulate()
     {
         // The calculator is called only when h + d × m is positive, because a zero term would
-        // divide by zero and a negative one has no real root. Otherwise state.Speed is left as it
-        // is.
-        if (SignedH + state.Distance * SignedM <= 0) return;
+        // divide by zero and a negative one has no real root. Otherwise state.Speed is reset to
+        // its default.
+        if (SignedH + state.Distance * SignedM <= 0)
+        {
+            state.Speed = default;
+            return;
+        }
         state.Speed = calc.Calculate(state.Distance, SignedH, SignedM);
     }
 
