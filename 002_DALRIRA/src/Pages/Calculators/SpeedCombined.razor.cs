@@ -9,6 +9,7 @@ using Microsoft.AspNetCore.Components.Web;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 
 namespace DALRIRA.Pages.Calculators;
 
@@ -35,6 +36,10 @@ public class SpeedCombined : ComponentBase
 
     // Non-null while waiting for the user to confirm a surface row deletion
     private int? _pendingDeleteIdx = null;
+
+    // Current surface index for each open friction tab; -1 once that surface has been removed.
+    // Kept per state, because switching tabs builds a new component for the same state.
+    private static readonly ConditionalWeakTable<SpeedCombinedState, List<int[]>> _childTabIndexes = new();
 
     /// <summary>
     /// Term is 30 × d × f, Inner is the value under the radical after the sign is applied, and
@@ -477,6 +482,11 @@ public class SpeedCombined : ComponentBase
         state.Distances.RemoveAt(idx);
         state.CoFs.RemoveAt(idx);
         state.IsAdd.RemoveAt(idx);
+        foreach (var slot in _childTabIndexes.GetOrCreateValue(state))
+        {
+            if (slot[0] == idx) slot[0] = -1;
+            else if (slot[0] > idx) slot[0]--;
+        }
         Formulate();
     }
 
@@ -544,13 +554,16 @@ public class SpeedCombined : ComponentBase
     {
         // The CoF tab writes its result back into this surface's friction and recomputes the
         // chain.
+        var slot = new[] { idx };
+        _childTabIndexes.GetOrCreateValue(state).Add(slot);
         RenderFragment child = builder =>
         {
             builder.OpenComponent(0, typeof(CoFMain));
-            builder.AddAttribute(1, "CoefficientOfFriction", state.CoFs[idx]);
+            builder.AddAttribute(1, "CoefficientOfFriction", slot[0] >= 0 && slot[0] < state.CoFs.Count ? state.CoFs[slot[0]] : 0m);
             builder.AddAttribute(2, "CoefficientOfFrictionChanged", EventCallback.Factory.Create<decimal>(this, v =>
             {
-                state.CoFs[idx] = v;
+                if (slot[0] < 0 || slot[0] >= state.CoFs.Count) return;
+                state.CoFs[slot[0]] = v;
                 Formulate();
             }));
             builder.CloseComponent();
