@@ -95,7 +95,7 @@ namespace DALRIRA.Pages.Calculators
         private void Formulate()
         {
             // This runs before the all-zero check, so a blank form with both selects set this way
-            // still shows the error. Every early return here leaves state.Speed untouched. The
+            // still shows the error. Every error return here leaves state.Speed untouched. The
             // error banner then hides the Save button and the step card, so the old value is not
             // offered.
             if (!state.TakeoffUphill && !state.LandsLower)
@@ -104,11 +104,12 @@ namespace DALRIRA.Pages.Calculators
                 return;
             }
 
-            // Three zero inputs count as an untouched form: the error is cleared and nothing is
-            // calculated.
+            // Three zero inputs count as an untouched form: the error is cleared, the speed is
+            // reset and nothing is calculated.
             if (state.Distance == 0m && state.Drop == 0m && state.AngleDegrees == 0m)
             {
                 errorMessage = null;
+                state.Speed = default;
                 return;
             }
 
