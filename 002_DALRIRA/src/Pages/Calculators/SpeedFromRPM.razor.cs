@@ -134,7 +134,7 @@ namespace DALRIRA.Pages.Calculators
 
         /// <summary>
         /// Shows "?" whenever any input is zero. Formulate still runs when RPM or diameter is zero
-        /// (giving 0), and it skips when gear or axle is zero, leaving an earlier Speed behind.
+        /// (giving 0), and it sets Speed to 0 without calculating when gear or axle is zero.
         /// This check hides both of those values.
         /// </summary>
         private string ResultText =>
@@ -144,9 +144,9 @@ namespace DALRIRA.Pages.Calculators
 
         private void Formulate()
         {
-            // A zero gear or axle ratio makes the divisor zero. The method returns before calling
-            // the calculator, so Speed keeps its previous value.
-            if (state.GearRatio == 0 || state.AxleRatio == 0) return;
+            // A zero gear or axle ratio makes the divisor zero. The method sets Speed to 0 and
+            // returns before calling the calculator.
+            if (state.GearRatio == 0 || state.AxleRatio == 0) { state.Speed = 0; return; }
             state.Speed = calc.Calculate(state.RPM, state.TireDiameterInches, state.GearRatio, state.AxleRatio);
         }
 
