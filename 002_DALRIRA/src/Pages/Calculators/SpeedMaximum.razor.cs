@@ -368,10 +368,10 @@ public class SpeedMaximum : ComponentBase
     /// </summary>
     private decimal RadicalInner => Math.Round(state.Radius * FPlusTan, 4);
     /// <summary>
-    /// The decimal cast of Math.Sqrt assumes RadicalInner is zero or more; a negative product gives
-    /// NaN, and casting NaN to decimal throws OverflowException during rendering.
+    /// The decimal cast of Math.Sqrt needs RadicalInner to be zero or more; a negative product has
+    /// no real root, so this step shows 0 for it.
     /// </summary>
-    private decimal SqrtValue => Math.Round((decimal)Math.Sqrt((double)RadicalInner), 6);
+    private decimal SqrtValue => RadicalInner < 0 ? 0m : Math.Round((decimal)Math.Sqrt((double)RadicalInner), 6);
 
     /// <summary>
     /// This mirrors the seven rendered steps as plain text for the saved variable. Any change to a
