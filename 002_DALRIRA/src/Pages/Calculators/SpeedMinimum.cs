@@ -332,10 +332,10 @@ namespace DALRIRA.Pages.Calculators
         decimal FMinusTan => Math.Round(state.CoF - TanTheta, 6);
         decimal RadicalInner => Math.Round(state.Radius * FMinusTan, 4);
         /// <summary>
-        /// When CoF is below tan θ, RadicalInner is negative. Math.Sqrt then returns NaN, and
-        /// casting NaN to decimal throws OverflowException while the step display renders.
+        /// When CoF is below tan θ, RadicalInner is negative and has no real square root, so
+        /// SqrtValue shows 0 in that case.
         /// </summary>
-        decimal SqrtValue => Math.Round((decimal)Math.Sqrt((double)RadicalInner), 6);
+        decimal SqrtValue => RadicalInner < 0 ? 0 : Math.Round((decimal)Math.Sqrt((double)RadicalInner), 6);
 
         /// <summary>
         /// This mirrors the rendered step-by-step section, with the same labels, order and rounded
