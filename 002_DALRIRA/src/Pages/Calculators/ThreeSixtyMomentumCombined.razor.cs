@@ -286,8 +286,15 @@ namespace DALRIRA.Pages.Calculators
             // Both pre-impact formulas divide by w1 and by w2 × sin ψ, so the calculation is
             // skipped when either weight is zero or sin ψ is within 1e-10 of zero. ψ = 0° gives
             // sin 0, and ψ = 180° gives about 1.2e-16 in double, so both are skipped. On a skip,
-            // S1, S2, V1 and V2 keep whatever values they held before.
-            if (state.W1 == 0 || state.W2 == 0 || Math.Abs(sinA2) < 1e-10) return;
+            // S1, S2, V1 and V2 are reset to 0, which marks them as not calculated.
+            if (state.W1 == 0 || state.W2 == 0 || Math.Abs(sinA2) < 1e-10)
+            {
+                state.S1 = 0;
+                state.S2 = 0;
+                state.V1 = 0;
+                state.V2 = 0;
+                return;
+            }
 
             // The mph and fps results come back together from one call, so all four stay
             // consistent with the same inputs.
