@@ -251,6 +251,8 @@ namespace DALRIRA.Pages.Calculators
         /// </summary>
         private void AddVariable()
         {
+            if (state.Distance == 0 || state.CoF == 0)
+                return;
             savedVariables.Add(
                 TabManager.GetActivePage()?.Title ?? "Calculator", "Time",
                 state.TimeD, TabManager.GetActivePage()?.TabState,
@@ -522,6 +524,8 @@ namespace DALRIRA.Pages.Calculators
         {
             // Records g as the text "32.2" rather than from Gravity, so the two must be changed
             // together.
+            if (state.CoF == 0)
+                return;
             savedVariables.Add(
                 TabManager.GetActivePage()?.Title ?? "Calculator", "Time",
                 state.TimeG, TabManager.GetActivePage()?.TabState,
