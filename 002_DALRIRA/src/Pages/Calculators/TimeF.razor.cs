@@ -25,7 +25,7 @@ namespace DALRIRA.Pages.Calculators
         /// </summary>
         protected override void OnInitialized()
         {
-            state = TabManager.GetActivePage()?
+            state ??= TabManager.GetActivePage()?
                 .GetOrCreateState<TimeFState>(ECalcType.TimeF.ToString())
                 ?? new TimeFState();
             // This overwrites any CoFChanged supplied by the parent with a callback that stores
@@ -48,6 +48,9 @@ namespace DALRIRA.Pages.Calculators
         {
             set
             {
+                state ??= TabManager.GetActivePage()?
+                    .GetOrCreateState<TimeFState>(ECalcType.TimeF.ToString())
+                    ?? new TimeFState();
                 state.CoF = value;
                 Formulate();
             }
