@@ -126,7 +126,7 @@ public class TimeS : ComponentBase
         builder.OpenElement(56, "div");
         builder.AddAttribute(57, "class", "formula-line result-line");
         builder.AddContent(58, "t = ");
-        // A zero S1 or f shows "?" instead of the stored TimeS, which may be stale (see
+        // A zero S1 or f shows "?" instead of the stored TimeS (see
         // Formulate). A zero S2 is allowed, since stopping completely is a valid end speed.
         builder.AddContent(59, state.Speed1 == 0 || state.CoF == 0 ? "?" : state.TimeS.ToString());
         builder.CloseElement();
@@ -218,9 +218,9 @@ public class TimeS : ComponentBase
 
     private void Formulate()
     {
-        // A zero coefficient would divide by zero. TimeS then keeps its last value, so an old
-        // result can stay in state until f is set again.
-        if (state.CoF == 0) return;
+        // A zero coefficient would divide by zero. TimeS is then cleared to zero, so no old
+        // result stays in state until f is set again.
+        if (state.CoF == 0) { state.TimeS = 0; return; }
 
         state.TimeS = calc.Calculate(
             state.Speed1,
