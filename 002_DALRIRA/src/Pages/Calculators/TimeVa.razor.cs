@@ -176,6 +176,7 @@ namespace DALRIRA.Pages.Calculators
         /// </summary>
         private void AddVariable()
         {
+            if (state.ADRate == decimal.Zero) return;
             savedVariables.Add(
                 calculatorName: TabManager.GetActivePage()?.Title ?? "Calculator",
                 variableName: "Time",
