@@ -260,8 +260,8 @@ namespace DALRIRA.Pages.Calculators
             builder.OpenElement(102, "div");
             builder.AddAttribute(103, "class", "formula-line result-line");
             builder.AddContent(104, "V = ");
-            // This shows whatever Velocity the state holds, which can lag the inputs when the
-            // denominator guard in Formulate skipped a recalculation.
+            // This shows whatever Velocity the state holds, which is reset to its default when the
+            // denominator guard in Formulate skips a recalculation.
             builder.AddContent(105, (object?)state!.Velocity);
             builder.CloseElement();
             builder.CloseElement();
@@ -442,9 +442,9 @@ namespace DALRIRA.Pages.Calculators
         {
             // Velocity is only recomputed when h + d × m is positive, because the formula takes
             // its square root as a divisor. Zero would divide by zero and a negative value has no
-            // real root. Otherwise the last computed Velocity stays in state, so the result and
-            // step 7 can show a value from earlier inputs while steps 3–6 show the new ones.
-            if (SignedH + state!.Distance * SignedM <= 0) return;
+            // real root. Otherwise Velocity is reset to its default, so the result and step 7 never
+            // show a value from earlier inputs.
+            if (SignedH + state!.Distance * SignedM <= 0) { state.Velocity = default; return; }
             state.Velocity = calc.Calculate(state.Distance, SignedH, SignedM);
         }
 
