@@ -320,11 +320,12 @@ public class VelocityAir : ComponentBase
             errorMessage = "Taking off downhill and landing higher than the takeoff point is not physically possible. Please check your inputs.";
             return;
         }
-        // An empty form clears the error without recalculating, so the velocity from the last
-        // valid input stays in state.
+        // An empty form clears the error without recalculating, and the velocity is reset so it
+        // matches the empty inputs.
         if (state.Distance == 0m && state.Drop == 0m && state.GradeRatio == 0m)
         {
             errorMessage = null;
+            state.Velocity = default;
             return;
         }
         // This is the same expression as HplusDM. It must be strictly positive because its square
