@@ -232,12 +232,12 @@ namespace DALRIRA.Pages.Calculators
                 return;
             }
 
-            // With a zero drop the error clears and the result and steps still render. They show
-            // the velocity from the last positive drop, and Save Variable stores that value.
+            // A zero drop would make the divisor √h zero, so the calculation is skipped and
+            // Velocity is reset to zero, as in a fresh state.
             if (state.Drop == 0)
             {
                 errorMessage = null;
-                // Do not overwrite state.Velocity with 0
+                state.Velocity = 0;
                 return;
             }
 
