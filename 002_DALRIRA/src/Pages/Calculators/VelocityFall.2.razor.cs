@@ -340,10 +340,9 @@ namespace DALRIRA.Pages.Calculators
             // disagree when the radicand is within rounding distance of zero.
             double th = (double)state.AngleDegrees * PI / 180;
             double inside = Hh + D * Tan(th);
-            // Returning early leaves state.Velocity at its previous value, so when h + d × tan θ
-            // is zero or negative the result line and the saved variable keep showing the last
-            // valid velocity rather than a new one.
-            if (inside <= 0) return;
+            // When h + d × tan θ is zero or negative, state.Velocity is reset before returning, so
+            // the result line and the saved variable do not keep showing the last valid velocity.
+            if (inside <= 0) { state.Velocity = default; return; }
 
             // The displayed velocity comes only from calc.Calculate; the step values below are
             // recomputed separately with their own rounding, so the final step need not equal 4.01
