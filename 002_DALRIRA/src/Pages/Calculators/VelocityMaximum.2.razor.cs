@@ -111,11 +111,11 @@ public class VelocityMaximum : ComponentBase
         Math.Round(state.Radius * FPlusTan, 4);
 
     /// <summary>
-    /// A negative inner value, such as a steep negative bank with low friction, makes Math.Sqrt
-    /// return NaN, and the decimal cast then throws. Example: √236.2467 ≈ 15.370319.
+    /// A negative inner value, such as a steep negative bank with low friction, has no real root
+    /// and is shown as 0. Example: √236.2467 ≈ 15.370319.
     /// </summary>
     private decimal SqrtValue =>
-        Math.Round((decimal)Math.Sqrt((double)RadicalInner), 6);
+        RadicalInner < 0 ? 0m : Math.Round((decimal)Math.Sqrt((double)RadicalInner), 6);
 
     // ── Step log ──────────────────────────────────────────────────────────────
 
