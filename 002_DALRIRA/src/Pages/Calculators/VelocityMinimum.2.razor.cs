@@ -439,7 +439,7 @@ namespace DALRIRA.Pages.Calculators
 				/// <summary>
 				/// Computed in double and rounded back to 6 places. Example: √70 = 8.366600.
 				/// </summary>
-				private decimal SqrtValue => Math.Round((decimal)Math.Sqrt((double)RadicalInner), 6);
+				private decimal SqrtValue => RadicalInner < 0 ? 0m : Math.Round((decimal)Math.Sqrt((double)RadicalInner), 6);
 
         /// <summary>
         /// Mirrors steps 1 to 7 of the markup as plain text for the saved variable. Labels and
