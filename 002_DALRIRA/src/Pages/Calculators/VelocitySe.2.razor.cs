@@ -424,7 +424,7 @@ public class VelocitySe : ComponentBase
     /// Math.Sqrt works on double, so the radical goes through double and back to decimal, then is
     /// rounded to 6 places. Example: √233.1606 is about 15.2696.
     /// </summary>
-    decimal SqrtValue => decimal.Round((decimal)System.Math.Sqrt((double)RadicalInner), 6);
+    decimal SqrtValue => decimal.Round((decimal)System.Math.Sqrt(System.Math.Max(0d, (double)RadicalInner)), 6);
 
     /// <summary>
     /// Plain-text copy of the seven rendered steps, kept in the same order and labels so a saved
