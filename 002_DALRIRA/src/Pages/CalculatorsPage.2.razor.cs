@@ -44,7 +44,11 @@ public partial class CalculatorsPage
         var vehicle = ProjService.Current?.Vehicles.FirstOrDefault(v => v.Id == parsedId);
         // An id not found in the current project leaves no vehicle selected and skips the
         // re-render. The panel stays empty because it was already cleared.
-        if (vehicle == null) return;
+        if (vehicle == null)
+        {
+            vehicleService.CurrentVehicle = null;
+            return;
+        }
 
         vehicleService.CurrentVehicle = vehicle;
 
