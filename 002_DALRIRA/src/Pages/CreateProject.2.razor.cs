@@ -190,8 +190,8 @@ public class CreateProject : ComponentBase {
             _project.IncidentType = template.IncidentType;
         }
         // The case is recorded as unfinished before moving on, so leaving the page after picking a
-        // template still keeps it. Only the project is recorded here; staged vehicles, people and
-        // the step number are not written to the service.
+        // template still keeps it. The project, staged vehicles, people and step are recorded here,
+        // and NextStep records the new step.
         OnFieldChanged();
         NextStep();
     }
@@ -200,8 +200,14 @@ public class CreateProject : ComponentBase {
     /// Steps are clamped to 0.._stepTitles.Length-1, for example 4 with five titles. Calling
     /// NextStep on the last step leaves it on step 4.
     /// </summary>
-    private void NextStep() => _currentStep = Math.Min(_currentStep + 1, _stepTitles.Length - 1);
-    private void PreviousStep() => _currentStep = Math.Max(_currentStep - 1, 0);
+    private void NextStep() {
+        _currentStep = Math.Min(_currentStep + 1, _stepTitles.Length - 1);
+        OnFieldChanged();
+    }
+    private void PreviousStep() {
+        _currentStep = Math.Max(_currentStep - 1, 0);
+        OnFieldChanged();
+    }
 
     /// <summary>
     /// Cancel clears every kept unfinished field, so the next visit starts empty at step 0.
@@ -245,6 +251,9 @@ public class CreateProject : ComponentBase {
 
     private void OnFieldChanged() {
         ProjService.UnsavedProject = _project;
+        ProjService.UnsavedStagedVehicles = _stagedVehicles;
+        ProjService.UnsavedStagedPeople = _stagedPeople;
+        ProjService.UnsavedWizardStep = _currentStep;
     }
 
     private void HandleDeleteCustomTemplate(string id) {
