@@ -475,9 +475,16 @@ namespace DALRIRA.Pages
             // Cleared first so that a failed lookup never leaves the previous vehicle's spec
             // attached.
             _spec = null;
-            if (int.TryParse(year, out int yr) && yr >= 1900
-                && !string.IsNullOrWhiteSpace(make) && !string.IsNullOrWhiteSpace(model))
-                _spec = VehicleSpecsService.GetSpec(yr, make, model);
+            _makesForYear = new();
+            _modelsForMake = new();
+            if (int.TryParse(year, out int yr) && yr >= 1900)
+            {
+                _makesForYear = VehicleSpecsService.GetMakes(yr);
+                if (!string.IsNullOrWhiteSpace(make))
+                    _modelsForMake = VehicleSpecsService.GetModels(yr, make);
+                if (!string.IsNullOrWhiteSpace(make) && !string.IsNullOrWhiteSpace(model))
+                    _spec = VehicleSpecsService.GetSpec(yr, make, model);
+            }
 
             // Called explicitly because the awaited decode resumes after the click handler's own
             // re-render may already have run.
