@@ -310,8 +310,9 @@ namespace DALRIRA.Pages
                 p.Notes = e.Value?.ToString();
                 Save();
             }));
-            // The textarea's text comes from its content, not from a value attribute.
-            builder.AddContent(112, p.Notes);
+            // The textarea's text is set through its value, which the renderer applies as a
+            // property, so it still updates after the user has edited the box.
+            builder.AddAttribute(112, "value", p.Notes);
             builder.CloseElement();
             builder.CloseElement();
 
