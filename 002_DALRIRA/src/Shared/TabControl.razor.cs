@@ -32,6 +32,7 @@ namespace DALRIRA.Shared
             builder.OpenElement(0, "div");
             builder.AddAttribute(1, "class", "tab-control");
 
+            index = 99;
             int position = 0;
             foreach (var tabPage in TabManager.GetTabs())
             {
