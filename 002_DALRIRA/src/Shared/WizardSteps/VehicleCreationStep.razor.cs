@@ -588,7 +588,7 @@ public class VehicleCreationStep : ComponentBase
 
         // Clamped at 0 so repeated Back presses never produce a negative index. A negative index
         // would show "Vehicle 0 of N" in the header.
-        if (_subStep > 0) _subStep--;
+        if (!_showingComplete && _subStep > 0) _subStep--;
         _showingComplete = false;
         ResetForm();
     }
