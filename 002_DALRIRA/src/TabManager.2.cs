@@ -89,7 +89,7 @@ public class TabManager : ITabManager
             page.ParentPage?.ChildPages.Remove(page);
             
             // Handle active page
-            if(activePage == page)
+            if(activePage == page || (activePage != null && !_pages.Contains(activePage)))
             {
                 // When the active page is removed, the first remaining tab becomes active.
                 activePage = _pages.FirstOrDefault();
