@@ -72,7 +72,7 @@ namespace DALRIRA
 
                 // If the removed tab was active, the first remaining tab takes over, or null once
                 // the list is empty. Removing a child otherwise makes its parent active.
-                if (activePage == page)
+                if (activePage == page || (activePage != null && !_pages.Contains(activePage)))
                 {
                     activePage = _pages.FirstOrDefault();
                 }
@@ -138,9 +138,10 @@ namespace DALRIRA
                     tab.TabState[kvp.Key] = kvp.Value;
                 }
             }
-            tabManager.AddTab(tab);
-            // AddTab activates only the first tab, so every new tab is activated here.
+            // AddTab activates only the first tab, so every new tab is activated here, before
+            // AddTab raises the update event.
             tabManager.ActivatePage(tab);
+            tabManager.AddTab(tab);
         }
     }
 }
