@@ -81,16 +81,16 @@ public static class FormulaIdMap
                 = new("coefficient_of_frictionPull", "f", "[F]/[W]",
                       "Acceleration/Deceleration Factors"),
             ["Skid Testing"]
-                = new("coefficient_of_frictionSkid", "f", "([S])^2/30*[d]",
+                = new("coefficient_of_frictionSkid", "f", "([S])^2/(30*[d])",
                       "Acceleration/Deceleration Factors"),
             ["Accel/Decel Factor with Velocity"]
-                = new("coefficient_of_frictionAccel", "f", "[V]/[g]*[t]",
+                = new("coefficient_of_frictionAccel", "f", "[V]/([g]*[t])",
                       "Acceleration/Deceleration Factors"),
             ["Accel/Decel Factor with Distance"]
-                = new("coefficient_of_frictionDist", "f", "[d]/16.1*([t])^2",
+                = new("coefficient_of_frictionDist", "f", "[d]/(16.1*([t])^2)",
                       "Acceleration/Deceleration Factors"),
             ["With Starting and Ending Velocity"]
-                = new("coefficient_of_frictionHiLo", "f", "([V_1]-[V_2])/[g]*[t]",
+                = new("coefficient_of_frictionHiLo", "f", "([V_1]-[V_2])/([g]*[t])",
                       "Acceleration/Deceleration Factors"),
             ["Accel/Decel Rate is Known"]
                 = new("coefficient_of_frictionRate", "f", "[a]/[g]",
@@ -107,7 +107,7 @@ public static class FormulaIdMap
                 = new("WorkCoF", "Wk_1", "[f]*[W]*[d]",
                       "Kinetic Energy and Work"),
             ["Work"]
-                = new("WorkAngle", "Wk_0", "[F]*[d]*cos*[θ_1]",
+                = new("WorkAngle", "Wk_0", "[F]*[d]*cos[θ_1]",
                       "Kinetic Energy and Work"),
             ["Velocity with KE and Weight"]
                 = new("Kinetic EnergyW", "V", "sqrt(64.4*[Ke]/[W])",
@@ -135,7 +135,7 @@ public static class FormulaIdMap
                 = new("Time from a", "t", "[V]/[a]",
                       "Time-Distance"),
             ["Time from Distance and Friction"]
-                = new("Time from d,f", "t", "sqrt([d]/[a])",
+                = new("Time from d,f", "t", "sqrt(2*[d]/[a])",
                       "Time-Distance"),
             ["Time from Velocity and Friction"]
                 = new("Time from V,f", "t", "[V]/([f]*[g])",
