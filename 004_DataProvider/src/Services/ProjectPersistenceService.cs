@@ -81,7 +81,7 @@ public class ProjectPersistenceService
             var capturedProject = project;
             var timer = new System.Timers.Timer(1500) { AutoReset = false };
             // Elapsed runs on a thread-pool thread. The timer is left in the dictionary after it
-            // fires and is disposed only when the next schedule replaces it.
+            // fires and is disposed only when the next schedule replaces it or the project is deleted.
             timer.Elapsed += (_, _) => WriteProjectFile(capturedProject);
             _debounceTimers[project.ProjectId] = timer;
             timer.Start();
@@ -90,6 +90,15 @@ public class ProjectPersistenceService
 
     public void DeleteProjectFile(Guid projectId)
     {
+        lock (_lock)
+        {
+            if (_debounceTimers.Remove(projectId, out var pending))
+            {
+                pending.Stop();
+                pending.Dispose();
+            }
+        }
+
         // Deletion runs in the background and swallows all errors, so a file that is locked or in
         // use can survive and be reloaded at the next startup.
         Task.Run(() =>
