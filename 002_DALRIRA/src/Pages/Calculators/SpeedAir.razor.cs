@@ -94,11 +94,12 @@ public class SpeedAir : ComponentBase
 
         decimal angleInput = state.UseGradeInput ? state.GradeRatio : state.ThetaDegrees;
         // An untouched form (all inputs zero) clears any error and returns without calculating.
-        // The page then shows the symbolic placeholders, and Speed keeps whatever value it already
-        // had.
+        // The page then shows the symbolic placeholders, and Speed is reset to match the empty
+        // inputs.
         if (state.Distance == 0 && state.Drop == 0 && angleInput == 0)
         {
             errorMessage = null;
+            state.Speed = default;
             return;
         }
 

@@ -305,10 +305,12 @@ public class VelocityFall : ComponentBase
 
         // Without this early return an empty form would produce a radicand of 0 and show the
         // square-root error. Returning here keeps the result and step cards visible, with
-        // placeholder letters, before anything is entered.
+        // placeholder letters, before anything is entered. The velocity is reset so it matches
+        // the empty inputs.
         if (state.Distance == 0m && state.Drop == 0m && state.AngleDegrees == 0m)
         {
             errorMessage = null;
+            state.Velocity = default;
             return;
         }
 
