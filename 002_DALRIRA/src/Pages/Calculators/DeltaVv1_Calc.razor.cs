@@ -265,8 +265,8 @@ public class SpeedVeh1 : ComponentBase
     /// </summary>
     private void Formulate()
     {
-        // The calc divides by W1 and throws while it is still zero.
-        if (state.W1 == 0m) return;
+        // The calc divides by W1 and throws while it is still zero, so Speed is reset to 0 then.
+        if (state.W1 == 0m) { state.Speed = 0; return; }
         state.Speed = calc.Calculate(state.PxTotal, state.PyTotal, state.P2x, state.P2y, state.W1);
     }
 

@@ -173,6 +173,8 @@ namespace DALRIRA.Pages.Calculators
 
         private void SaveResult()
         {
+            // With W1 at zero V1 is stale, so nothing is saved.
+            if (state.W1 == 0) return;
             // The inputs are stored as "G" strings next to V1, along with the step list, so the
             // saved entry records how the result was reached. Without an active page, the title
             // falls back to the calculator name and the tab state is null.

@@ -23,8 +23,8 @@ public class SpeedVeh2 : ComponentBase
     /// </summary>
     private void Formulate()
     {
-        // The calc divides by W2 and throws while it is still zero.
-        if (state.W2 == 0m) return;
+        // The calc divides by W2 and throws while it is still zero, so Speed is reset to 0 then.
+        if (state.W2 == 0m) { state.Speed = 0; return; }
         state.Speed = calc.Calculate(state.PxTotal, state.PyTotal, state.P1x, state.P1y, state.W2);
     }
 

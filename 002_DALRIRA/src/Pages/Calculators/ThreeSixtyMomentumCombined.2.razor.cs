@@ -343,9 +343,15 @@ public class ThreeSixtyMomentumCombined : ComponentBase
         double sinV2 = Math.Sin(rad);
         // Skips recalculation when either weight is zero or sin β2 is within 1e-10 of zero,
         // because S2 divides by W2 × sin β2 and S1 divides by W1. When it returns, S1, S2, V1 and
-        // V2 keep their previous values, so the results can be stale after an invalid edit.
+        // V2 are reset to 0, which marks them as not calculated.
         if (state.W1 == 0m || state.W2 == 0m || Math.Abs(sinV2) < 1e-10)
+        {
+            state.S1 = 0;
+            state.S2 = 0;
+            state.V1 = 0;
+            state.V2 = 0;
             return;
+        }
 
         // The displayed S1, S2, V1 and V2 come from calc, while the step-by-step intermediates are
         // recomputed here with their own rounding. The shown working can therefore differ from the

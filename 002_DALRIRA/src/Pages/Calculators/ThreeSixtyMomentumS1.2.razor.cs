@@ -286,8 +286,9 @@ public class ThreeSixtyMomentumS1 : ComponentBase
     /// </summary>
     void Formulate()
     {
-        // The result shows "?" while a weight is zero; the calc would divide by it and throw.
-        if (state.W1 == 0m || state.W2 == 0m) return;
+        // The result shows "?" while a weight is zero; the calc would divide by it and throw, so
+        // S1 is reset to 0 instead.
+        if (state.W1 == 0m || state.W2 == 0m) { state.S1 = 0; return; }
         state.S1 = calc.Calculate(state.W1, state.W2, state.Sf1, state.Dep1Deg, state.Sf2, state.Dep2Deg, state.S2, state.App2Deg);
     }
 

@@ -241,8 +241,9 @@ public class ThreeSixtyMomentumS2 : ComponentBase
     /// </summary>
     private void Formulate()
     {
-        // The result shows "?" while a weight is zero; the calc would divide by it and throw.
-        if (state.W1 == 0m || state.W2 == 0m) return;
+        // The result shows "?" while a weight is zero; the calc would divide by it and throw, so
+        // S2 is reset to 0 instead.
+        if (state.W1 == 0m || state.W2 == 0m) { state.S2 = 0; return; }
         state.S2 = calc.Calculate(state.W1, state.W2, state.Sf1, state.Dep1Deg, state.Sf2, state.Dep2Deg, state.S1, state.App1Deg);
     }
 

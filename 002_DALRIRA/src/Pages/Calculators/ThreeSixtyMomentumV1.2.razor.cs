@@ -239,8 +239,9 @@ public class ThreeSixtyMomentumV1 : ComponentBase
     /// </summary>
     private void Formulate()
     {
-        // The result shows "?" while a weight is zero; the calc would divide by it and throw.
-        if (_state.W1 == 0m || _state.W2 == 0m) return;
+        // The result shows "?" while a weight is zero; the calc would divide by it and throw, so
+        // V1 is reset to 0 instead.
+        if (_state.W1 == 0m || _state.W2 == 0m) { _state.V1 = 0; return; }
         _state.V1 = calc.Calculate(_state.W1, _state.W2, _state.Vf1, _state.Dep1Deg, _state.Vf2, _state.Dep2Deg, _state.V2, _state.App2Deg);
     }
 

@@ -21,8 +21,8 @@ namespace DALRIRA.Pages.Calculators
         {
             // Every input change and drop recomputes V2 here. The shown markup treats V2 as
             // unknown when either weight is zero and prints "?" instead of the stored value; the
-            // calc would divide by that zero and throw, so it is not run then.
-            if (state.W1 == 0m || state.W2 == 0m) return;
+            // calc would divide by that zero and throw, so it is not run then and V2 is reset to 0.
+            if (state.W1 == 0m || state.W2 == 0m) { state.V2 = 0; return; }
             state.V2 = calc.Calculate(state.W1, state.W2, state.Vf1, state.Dep1Deg, state.Vf2, state.Dep2Deg, state.V1, state.App1Deg);
         }
 

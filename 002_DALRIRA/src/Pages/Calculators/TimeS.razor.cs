@@ -228,9 +228,9 @@ namespace DALRIRA.Pages.Calculators
         private void Formulate()
         {
             // Only a zero CoF is skipped, because f is the divisor. A zero Speed1 is still
-            // calculated but displayed as "?". When this returns early, TimeS keeps its last
-            // value, and Save Variable stores that value.
-            if (state.CoF == 0) return;
+            // calculated but displayed as "?". When this returns early, TimeS is cleared to zero,
+            // so no old result stays in state until f is set again.
+            if (state.CoF == 0) { state.TimeS = 0; return; }
             state.TimeS = calc.Calculate(state.Speed1, state.Speed2, state.CoF);
         }
 
