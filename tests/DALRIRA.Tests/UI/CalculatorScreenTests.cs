@@ -79,6 +79,36 @@ public class CalculatorScreenTests
         Assert.Empty(ctx.Get<SavedVariablesService>().GetVariables());
     }
 
+    /// <summary>
+    /// A friction tab keeps writing into its own surface after the user goes back to the parent
+    /// tab and deletes an earlier surface.
+    /// </summary>
+    [Fact]
+    public void Friction_tab_follows_its_surface_when_an_earlier_surface_is_deleted()
+    {
+        using var ctx = new AppTestContext();
+        var page = ctx.Render<CalculatorsPage>();
+        Open(page, "Speed Combined");
+        foreach (var (i, text) in new[] { (2, "0.5"), (1, "1"), (0, "10") })
+            page.FindAll("[role=tabpanel] input[inputmode=decimal]")[i].Input(text);
+        Button(page, "button", "+ Add Another Surface").Click();
+        Button(page, "button", "+ Add Another Surface").Click();
+        page.FindAll("a.btn").Where(a => a.TextContent == "Calculate Coefficient of Friction").Last().Click();
+
+        Button(page, ".tab-link", "Speed Combined").Click();
+        page.FindAll(".btn-remove-row")[0].Click();
+        page.Find(".tps-confirm-yes").Click();
+        Button(page, ".tab-link", "Coefficient of Friction (Surface 3)").Click();
+        // f = f × n = 0.75 × 1
+        page.FindAll("[role=tabpanel] input[inputmode=decimal]")[1].Input("1");
+        page.FindAll("[role=tabpanel] input[inputmode=decimal]")[0].Input("0.75");
+        Button(page, "button", "Use Solution").Click();
+
+        Button(page, ".tab-link", "Speed Combined").Click();
+        var cofs = page.FindAll("[role=tabpanel] input[aria-label='Coefficient of Friction (decimal)']");
+        Assert.Equal(new[] { "0.5", "0.75" }, cofs.Select(i => i.GetAttribute("value")));
+    }
+
     [Fact]
     public void Formula_suggestion_chains_two_formulas_and_shows_steps_and_provenance()
     {
