@@ -40,6 +40,19 @@ public class PersistenceTests
     }
 
     [Fact]
+    public async Task A_project_deleted_before_its_scheduled_save_stays_deleted()
+    {
+        var project = new ProjectState { Name = "Deleted at once" };
+        var store = new ProjectPersistenceService();
+        store.ScheduleSave(project);
+        store.DeleteProjectFile(project.ProjectId);
+
+        // The scheduled write would have run after 1.5 seconds.
+        await Task.Delay(2500);
+        Assert.DoesNotContain(await new ProjectPersistenceService().LoadAllProjectsAsync(), p => p.Project.ProjectId == project.ProjectId);
+    }
+
+    [Fact]
     public async Task Favourites_toggle_and_a_new_instance_reads_them_back()
     {
         var first = new FavoritesService();

@@ -83,5 +83,9 @@ public class ExistingPageTests
         parent.FindAll("input[inputmode=decimal]")[0].Input("30");
         // d = s² / (30 × f) = 900 / 22.5
         Assert.Contains("d = 40", Text(parent));
+
+        // Closing the parent while its child is active closes both, and no removed tab stays active.
+        ctx.Get<ITabManager>().RemoveTab(child.ParentPage!);
+        Assert.Null(ctx.Get<ITabManager>().GetActivePage());
     }
 }
