@@ -414,12 +414,18 @@ public class CreateVehicle : ComponentBase, IDisposable
 
         // Any spec from an earlier selection is discarded, so a spec can never belong to a
         // different vehicle than the decoded one.
+        // The make and model lists follow the decoded year and make, so manual entry can then
+        // pick another make or model.
         _spec = null;
-        if (int.TryParse(year, out int yr) && yr >= 1900
-            && !string.IsNullOrWhiteSpace(make)
-            && !string.IsNullOrWhiteSpace(model))
+        _makesForYear = new();
+        _modelsForMake = new();
+        if (int.TryParse(year, out int yr) && yr >= 1900)
         {
-            _spec = VehicleSpecsService.GetSpec(yr, make, model);
+            _makesForYear = VehicleSpecsService.GetMakes(yr);
+            if (!string.IsNullOrWhiteSpace(make))
+                _modelsForMake = VehicleSpecsService.GetModels(yr, make);
+            if (!string.IsNullOrWhiteSpace(make) && !string.IsNullOrWhiteSpace(model))
+                _spec = VehicleSpecsService.GetSpec(yr, make, model);
         }
 
         StateHasChanged();
