@@ -244,7 +244,9 @@ namespace DALRIRA.Pages
                     p.Notes = e.Value?.ToString();
                     Save();
                 }));
-                builder.AddContent(102, p.Notes);
+                // The textarea's text is set through its value, which the renderer applies as a
+                // property, so it still updates after the user has edited the box.
+                builder.AddAttribute(102, "value", p.Notes);
                 builder.CloseElement();
                 builder.CloseElement();
                 builder.CloseElement();
