@@ -253,6 +253,32 @@ public class CalculatorPageTests
         Assert.NotEmpty(saved.Steps!);
     }
 
+    /// <summary>Pages with the input, a divisor or the drop, that is then set back to zero.</summary>
+    public static TheoryData<Type, string, decimal[], int, string> ZeroedInputs => new()
+    {
+        { typeof(DistanceV), "Distance to Stop from Velocity", new[] { 32.2m, 0.5m }, 1, "Save Variable" },
+        { typeof(SpeedFromRPM), "Speed from RPM", new[] { 2000m, 26m, 1m, 3.5m }, 2, "Save Variable" },
+        { typeof(TimeS), "Time from Speed Change and Friction", new[] { 50m, 20m, 0.7m }, 2, "Save Variable" },
+        { typeof(TimeVa), "Time from CyneNia and Acceleration", new[] { 50m, 20m }, 1, "Save Variable" },
+        { typeof(VelocityAirLevel), "Velocity Airborne Level", new[] { 100m, 4m }, 1, "Save Variable" },
+        { typeof(InlineMomentum), "Inline Momentum", new[] { 3000m, 2000m, 20m, 30m, 35m }, 0, "Save V1" },
+        { typeof(ThreeSixtyMomentumCombined), "360° Momentum", new[] { 3000m, 30m, 30m, 2000m, 20m, 60m, 90m }, 0, "Save S1" },
+    };
+
+    /// <summary>The result of the earlier inputs is neither kept nor saved once an input is zero.</summary>
+    [Theory, MemberData(nameof(ZeroedInputs))]
+    public void An_input_set_back_to_zero_leaves_no_earlier_result_to_save(Type page, string title, decimal[] inputs, int zeroed, string save)
+    {
+        using var ctx = new AppTestContext();
+        var cut = OpenInTab(ctx, page, title);
+        TypeInputs(cut, inputs);
+
+        cut.FindAll("input[inputmode=decimal]")[zeroed].Input("0");
+        cut.FindAll("button").FirstOrDefault(b => b.TextContent.Contains(save))?.Click();
+
+        Assert.All(ctx.Get<SavedVariablesService>().GetVariables(), v => Assert.Equal(0m, v.Value));
+    }
+
     public static TheoryData<Type, string, decimal[], string> Errors => new()
     {
         { typeof(VelocityKe), "Velocity with KE and Weight", new[] { 100m, 0m }, "Cannot divide by a zero Weight" },
