@@ -28,6 +28,10 @@ public class ExistingPageTests
         Assert.Contains("f = 0.75", Text(cut));
         cut.FindAll("button").First(b => b.TextContent == "Save Variable").Click();
         Assert.Equal(0.75m, Assert.Single(ctx.Get<SavedVariablesService>().GetVariables()).Value);
+
+        // A pasted value brings no key-up: f = 900 / 900
+        cut.FindAll("input[inputmode=decimal]")[1].Input("30");
+        Assert.Contains("f = 1", Text(cut));
     }
 
     [Theory]
