@@ -224,7 +224,7 @@ namespace DataProvider
 
             // The fixed part matches the start of the table's 'Speed Combined' expression, so only
             // the segment terms differ.
-            var axis = new System.Text.StringBuilder("sqrt([S_o]^2");
+            var expression = new System.Text.StringBuilder("sqrt([S_o]^2");
             // The counter starts at 1 so each term's [dk] and [fk] names line up with the d1, f1,
             // d2, f2… input keys.
             for (int k = 1; k <= signs.Length; k++)
@@ -232,15 +232,15 @@ namespace DataProvider
                 // Only an exact "-" subtracts. Anything else becomes "+", including "+", an empty
                 // entry, or "-" with surrounding spaces, because entries are not trimmed.
                 var sign = signs[k - 1] == "-" ? "-" : "+";
-                axis.Append($" {sign} 30*[d{k}]*[f{k}]");
+                expression.Append($" {sign} 30*[d{k}]*[f{k}]");
             }
 
             // The closing parenthesis goes after all terms, so the square root covers the whole
             // sum.
-            axis.Append(')');
+            expression.Append(')');
             // The id, symbol and category are the same as the table's 'Speed Combined' entry, so
             // the record groups with other combined-speed results and only the expression differs.
-            return new FormulaMetadata("Speed Combined", "S_c", axis.ToString(), "Combined Speed");
+            return new FormulaMetadata("Speed Combined", "S_c", expression.ToString(), "Combined Speed");
         }
 
         // Serializes each tab-state value with its runtime type so it can be restored later.
