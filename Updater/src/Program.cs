@@ -62,10 +62,8 @@ internal class Program
             throw new InvalidOperationException($"Args file has {fileLines.Length} line(s), expected at least 3.");
         }
 
-        var installerFromFile = fileLines[0];
-        var exePathFromFile = fileLines[1];
-        installerPath = installerFromFile;
-        mainExePath = exePathFromFile;
+        installerPath = fileLines[0];
+        mainExePath = fileLines[1];
         var pid = int.Parse(fileLines[2]);
         var expectedVersion = fileLines.Length >= 4 ? fileLines[3] : "";
 
