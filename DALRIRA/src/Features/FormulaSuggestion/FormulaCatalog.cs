@@ -824,12 +824,12 @@ namespace DALRIRA.Features.FormulaSuggestion
                     // ft.
                     var c = V(d,"CHORD"); var m = V(d,"MIDDLE_ORDINATE");
                     var csq = c * c;
-                    var summ = 8m * m;
+                    var denom = 8m * m;
                     var result = _radiusCircle.Calculate(c, m);
                     return Steps(
                         ("Formula", "r = C² / (8 × M) + M / 2"),
                         ("Substitute", $"r = {c}² / (8 × {m}) + {m} / 2"),
-                        ("Simplify", $"r = {csq} / {summ} + {m / 2m}"),
+                        ("Simplify", $"r = {csq} / {denom} + {m / 2m}"),
                         ("Result", $"r = {result} ft"));
                 }},
 
