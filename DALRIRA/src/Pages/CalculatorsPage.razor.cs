@@ -183,10 +183,9 @@ public class CalculatorsPage : LayoutComponentBase, IDisposable
 
     private void SelectCurrentVehicle(ChangeEventArgs e)
     {
-        var value = e.Value?.ToString();
         // Any value that is not a GUID, including the placeholder's empty string, clears the
         // selection.
-        if (!Guid.TryParse(value, out var parsedId))
+        if (!Guid.TryParse(e.Value?.ToString(), out var parsedId))
         {
             // Empty selection clears current vehicle
             vehicleService.SwitchCurrentVehicle(null, savedVariables);

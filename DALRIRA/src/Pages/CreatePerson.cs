@@ -634,10 +634,9 @@ namespace DALRIRA.Pages
 
         private void OnVehicleChanged(ChangeEventArgs e)
         {
-            var str = e.Value?.ToString();
             // Anything that is not a Guid, including the "" of "— None —", clears the assignment
             // to Guid.Empty.
-            if (Guid.TryParse(str, out var id))
+            if (Guid.TryParse(e.Value?.ToString(), out var id))
                 _parentVehicleId = id;
             else
                 _parentVehicleId = Guid.Empty;
