@@ -283,12 +283,12 @@ public class SpeedVeh1 : ComponentBase
 
     /// <summary>
     /// Saves the current Speed with its inputs and working. Input values use the "G" format and are
-    /// keyed by the field symbols. With no active page the caller falls back to "Calculator" and
+    /// keyed by the field symbols. With no active page the name falls back to "Calculator" and
     /// TabState is null.
     /// </summary>
     private void AddVariable()
     {
-        string caller = TabManager.GetActivePage()?.Title ?? "Calculator";
+        string calculatorName = TabManager.GetActivePage()?.Title ?? "Calculator";
         var inputs = new Dictionary<string, string>
         {
             { "pxt", state.PxTotal.ToString("G") },
@@ -297,7 +297,7 @@ public class SpeedVeh1 : ComponentBase
             { "p2y", state.P2y.ToString("G") },
             { "w1", state.W1.ToString("G") },
         };
-        savedVariables.Add(caller, "Speed", state.Speed, TabManager.GetActivePage()?.TabState, inputs, BuildSteps());
+        savedVariables.Add(calculatorName, "Speed", state.Speed, TabManager.GetActivePage()?.TabState, inputs, BuildSteps());
     }
 
     /// <summary>

@@ -346,7 +346,7 @@ namespace DALRIRA.Pages.Calculators
             // Any option other than "2" or "3" saves the plain radius under the tab title. The
             // adjusted cases save RadiusAdjusted and add their width to the recorded inputs. The
             // sign appears only in the name and is not stored as an input.
-            var (variableName, value, varInputs) = state.SelectedFormula switch
+            var (calculatorName, value, varInputs) = state.SelectedFormula switch
             {
                 "2" => ($"{tabTitle} (Track Width Adjusted {(state.TrackWidthIsPositive ? "+" : "-")})", state.RadiusAdjusted, new Dictionary<string, string>
                 {
@@ -358,7 +358,7 @@ namespace DALRIRA.Pages.Calculators
                 }),
                 _ => (tabTitle, state.Radius, new Dictionary<string, string> { ["c"] = state.Chord.ToString("G"), ["m"] = state.MiddleOrdinate.ToString("G") })
             };
-            savedVariables.Add(variableName, "Radius", value, TabManager.GetActivePage()?.TabState, varInputs, BuildSteps());
+            savedVariables.Add(calculatorName, "Radius", value, TabManager.GetActivePage()?.TabState, varInputs, BuildSteps());
         }
 
         /// <summary>

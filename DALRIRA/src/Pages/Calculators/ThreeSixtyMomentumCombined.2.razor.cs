@@ -340,11 +340,11 @@ public class ThreeSixtyMomentumCombined : ComponentBase
     {
         // Guard: need valid inputs before calculating
         double rad   = (double)state.App2Deg * Math.PI / 180.0;
-        double sinV2 = Math.Sin(rad);
+        double sinApp2 = Math.Sin(rad);
         // Skips recalculation when either weight is zero or sin β2 is within 1e-10 of zero,
         // because S2 divides by W2 × sin β2 and S1 divides by W1. When it returns, S1, S2, V1 and
         // V2 are reset to 0, which marks them as not calculated.
-        if (state.W1 == 0m || state.W2 == 0m || Math.Abs(sinV2) < 1e-10)
+        if (state.W1 == 0m || state.W2 == 0m || Math.Abs(sinApp2) < 1e-10)
         {
             state.S1 = 0;
             state.S2 = 0;

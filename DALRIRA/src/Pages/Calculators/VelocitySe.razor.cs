@@ -310,10 +310,9 @@ public class VelocitySe : ComponentBase
             return;
         }
 
-        var inner = RadicalInner;
         // A negative inner value arises when f × e > 1. For example, r = 100, f = 0.5, e = 3 gives
         // 100 × 3.5 / (1 - 1.5) = -700. On either error path Velocity is left unchanged.
-        if (inner < 0)
+        if (RadicalInner < 0)
         {
             errorMessage = "Cannot take the square root of a negative number. Please check your inputs.";
             return;
@@ -360,9 +359,9 @@ public class VelocitySe : ComponentBase
     {
         // Only a mouse-up while a drag is active and carries a value counts as a drop. Ordinary
         // clicks in the field leave the value untouched.
-        if (dragService.IsDragging && dragService.CurrentValue is { } v2)
+        if (dragService.IsDragging && dragService.CurrentValue is { } val)
         {
-            state.Radius = v2;
+            state.Radius = val;
             // The drag is ended before recalculating, once the value has been copied into state.
             dragService.EndDrag();
             Formulate();
@@ -371,9 +370,9 @@ public class VelocitySe : ComponentBase
 
     private void OnDropCoF(MouseEventArgs _)
     {
-        if (dragService.IsDragging && dragService.CurrentValue is { } v2)
+        if (dragService.IsDragging && dragService.CurrentValue is { } val)
         {
-            state.CoF = v2;
+            state.CoF = val;
             dragService.EndDrag();
             Formulate();
         }
@@ -381,9 +380,9 @@ public class VelocitySe : ComponentBase
 
     private void OnDropSuperelevation(MouseEventArgs _)
     {
-        if (dragService.IsDragging && dragService.CurrentValue is { } v2)
+        if (dragService.IsDragging && dragService.CurrentValue is { } val)
         {
-            state.Superelevation = v2;
+            state.Superelevation = val;
             dragService.EndDrag();
             Formulate();
         }
@@ -396,7 +395,7 @@ public class VelocitySe : ComponentBase
     /// need no refresh after an input changes.
     /// </summary>
     private decimal FTimesE => state.CoF * state.Superelevation;
-    private decimal OneMinusFE => (decimal)1 - FTimesE;
+    private decimal OneMinusFE => 1 - FTimesE;
     /// <summary>
     /// Returning 0 on a zero denominator keeps decimal division from throwing DivideByZeroException
     /// when this is read during a render or by BuildSteps.
