@@ -254,8 +254,7 @@ public class SpeedAirLevel : ComponentBase
     /// </summary>
     protected override void OnInitialized()
     {
-        var page = TabManager.GetActivePage();
-        state = page?.GetOrCreateState<SpeedAirLevelState>(DataProvider.ECalcType.SPEED_AIR_LEVEL.ToString()) ?? new SpeedAirLevelState();
+        state = TabManager.GetActivePage()?.GetOrCreateState<SpeedAirLevelState>(DataProvider.ECalcType.SPEED_AIR_LEVEL.ToString()) ?? new SpeedAirLevelState();
         Formulate();
     }
 
@@ -275,9 +274,7 @@ public class SpeedAirLevel : ComponentBase
             { "g", "32.2" }
         };
 
-        var steps = BuildSteps();
-
-        savedVariables.Add(calculatorName, "Airborne Speed", state.Speed, TabManager.GetActivePage()?.TabState, inputs, steps);
+        savedVariables.Add(calculatorName, "Airborne Speed", state.Speed, TabManager.GetActivePage()?.TabState, inputs, BuildSteps());
     }
 
     /// <summary>

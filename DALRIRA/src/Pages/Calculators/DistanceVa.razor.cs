@@ -197,11 +197,11 @@ public class DistanceVa : ComponentBase
         builder.AddContent(98, "d = ");
         // V₀t and t² are shown as numbers even when zero, while a zero rate still shows its
         // symbol.
-        builder.AddContent(99, (object)V0t);
+        builder.AddContent(99, V0t);
         builder.AddMarkupContent(100, " + 0.5 × ");
         builder.AddContent(101, state.ADRate == 0 ? "a" : state.ADRate.ToString());
         builder.AddMarkupContent(102, " × ");
-        builder.AddContent(103, (object)TimeSquared);
+        builder.AddContent(103, TimeSquared);
         builder.CloseElement();
         builder.CloseElement();
         builder.CloseElement();

@@ -699,7 +699,7 @@ namespace DALRIRA.Pages.Calculators
             {
                 _tableData[r] = new decimal[_tableCofValues.Length];
                 for (int c = 0; c < _tableCofValues.Length; c++)
-                    _tableData[r][c] = calcNew.Calculate((decimal)_tableDistValues[r], _tableCofValues[c]);
+                    _tableData[r][c] = calcNew.Calculate(_tableDistValues[r], _tableCofValues[c]);
             }
             _selectedRow = null;
             _selectedCol = null;
@@ -709,7 +709,7 @@ namespace DALRIRA.Pages.Calculators
         {
             _selectedRow = row;
             _selectedCol = col;
-            _selectedDist = (decimal)_tableDistValues[row];
+            _selectedDist = _tableDistValues[row];
             _selectedCof = _tableCofValues[col];
         }
 

@@ -282,7 +282,7 @@ namespace DALRIRA.Pages.Calculators
         /// </summary>
         private List<FormulaStep> BuildSteps()
         {
-            var steps = new List<FormulaStep>
+            return new List<FormulaStep>
             {
                 new() { Label = "FORMULA", Content = "V = 5.67 × √( r × tan θ )" },
                 new() { Label = "SUBSTITUTE KNOWN VALUES", Content = $"V = 5.67 × √( {state.Radius} × tan( {state.AngleDegrees}° ) )" },
@@ -291,7 +291,6 @@ namespace DALRIRA.Pages.Calculators
                 new() { Label = "EVALUATE SQUARE ROOT", Content = $"V = 5.67 × {SqrtValue}" },
                 new() { Label = "MULTIPLY", Content = $"V = {state.Velocity}" }
             };
-            return steps;
         }
     }
 }
