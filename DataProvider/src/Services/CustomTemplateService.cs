@@ -20,6 +20,7 @@ public class CustomTemplateService : ICustomTemplateService
         "NORBEREL", "custom-templates.json");
 
     private List<ProjectTemplate>? _cache;
+    private bool _loadFailed;
 
     public IReadOnlyList<ProjectTemplate> GetCustomTemplates()
     {
@@ -60,8 +61,8 @@ public class CustomTemplateService : ICustomTemplateService
     {
         try
         {
-            // A missing, unreadable or malformed file yields an empty list, so the next Save
-            // replaces whatever was there.
+            // A missing, unreadable or malformed file yields an empty list. Save leaves an
+            // unreadable or malformed file in place rather than erase its templates.
             if (!File.Exists(_filePath)) return [];
             var json = File.ReadAllText(_filePath);
             var dtos = JsonSerializer.Deserialize<CustomTemplateDto[]>(json, _json);
@@ -71,11 +72,12 @@ public class CustomTemplateService : ICustomTemplateService
                 d.DefaultVehicleCount,
                 d.RecommendedCalculators)).ToList();
         }
-        catch { return []; }
+        catch { _loadFailed = true; return []; }
     }
 
     private void Save()
     {
+        if (_loadFailed) return;
         Directory.CreateDirectory(Path.GetDirectoryName(_filePath)!);
         var dtos = (_cache ?? []).Select(t => new CustomTemplateDto(
             t.Id, t.Name, t.Description, t.IncidentType,

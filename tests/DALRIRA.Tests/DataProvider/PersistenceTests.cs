@@ -80,6 +80,13 @@ public class PersistenceTests
         Assert.Equal(("Night run-off (wet)", 2), (read.Name, read.DefaultVehicleCount));
         Assert.Equal(["Lean Angle"], read.RecommendedCalculators);
 
+        // A service that finds the file locked by another writer adds and deletes without erasing it.
+        var locked = new CustomTemplateService();
+        using (File.Open(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "NORBEREL", "custom-templates.json"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            locked.GetCustomTemplates();
+        locked.DeleteTemplate("another");
+        Assert.Contains(new CustomTemplateService().GetCustomTemplates(), t => t.Id == "night-run-off");
+
         service.DeleteTemplate("night-run-off");
         Assert.DoesNotContain(new CustomTemplateService().GetCustomTemplates(), t => t.Id == "night-run-off");
     }
