@@ -80,7 +80,7 @@ public class PersistenceTests
         Assert.Equal(("Night run-off (wet)", 2), (read.Name, read.DefaultVehicleCount));
         Assert.Equal(["Lean Angle"], read.RecommendedCalculators);
 
-        // A service that finds the file locked by another writer adds and deletes without erasing it.
+        // A service that finds the file locked by another writer deletes without erasing the file.
         var locked = new CustomTemplateService();
         using (File.Open(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "NORBEREL", "custom-templates.json"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
             locked.GetCustomTemplates();
